@@ -69,6 +69,10 @@ public class Upgradable : MonoBehaviour {
 	[HideInInspector]
 	public	bool		loaded = false;
 
+	// Set by Dynamometer when the car stands on its rollers.
+	[HideInInspector]
+	public	bool		onDyno;
+
 	// Use this for initialization
 	public void Start () {
 		// Dashboard and controller references are taken first, since tacho, boost gauge, muffler
@@ -78,6 +82,7 @@ public class Upgradable : MonoBehaviour {
 		// uninstalling restores these captured values.
 		RememberStartWheelParams ();
 		RememberSuspensionParams ();
+		RememberLightParameters ();
 		
 		LoadUpgrades ();
 	}
@@ -614,8 +619,7 @@ public class Upgradable : MonoBehaviour {
 		u = (UpgradeXenon) obj.GetComponent(typeof(UpgradeXenon));
 		
 		if (bSetup) {
-			// Restoring needs RememberLightParameters to have run first; without it the lights
-			// return to zero intensity and a zero colour.
+			// Removal gives back the lights' own values, which Start remembered.
 			ac.Spotlight.gameObject.light.intensity = u.XenonBrightness;
 			ac.Spotlight.gameObject.light.color = u.XenonColor;
 			ac.SpotlightFar.gameObject.light.intensity = u.XenonBrightness;
