@@ -48,8 +48,8 @@ public static class CarPrefabs
 			dash.tachoMeterNeedleOnBoard = Build.Go("tacho_needle", dash.gameObject);
 			Build.Go("Intake", car).At(0.5f, 0.8f, 1.5f);
 			Build.Go("SnorkelIntake", car).At(0.9f, 1.6f, 1.2f);
-			ac.Spotlight = Build.Add<Light>("Spotlight", car).transform;
-			ac.SpotlightFar = Build.Add<Light>("SpotlightFar", car).transform;
+			ac.Spotlight = Headlight("Spotlight", car);
+			ac.SpotlightFar = Headlight("SpotlightFar", car);
 
 			GameObject hands = Build.Go("Hands", car).At(-0.35f, 1.1f, 0.4f);
 			SteerWheelIKControl ik = hands.AddComponent<SteerWheelIKControl>();
@@ -77,6 +77,7 @@ public static class CarPrefabs
 				Part(up, "block", "block", "Sport block", "Спортивный блок", 1.1f, 1.15f, deletes: "ecu"),
 				Part(up, "boost_gauge", "boost_gauge", "Boost gauge", "Датчик наддува", requires: "turbo").With<UpgradeBoostGauge>(b => { b.boost_arrow = Build.Go("boost_arrow", b.gameObject).transform; b.boost_arrow_factor = 90; b.start_angle_boost_arrow = -45; }),
 				Part(up, "muffler", "muffler", "Sport muffler", "Прямоток", 1.03f).With<UpgradeMuffler>(m => { m.sound = Build.Add<AudioSource>("muffler_sound", m.gameObject).gameObject; m.sound_volume = 0.8f; }),
+				Part(up, "dudki", "muffler", "Straight pipes", "Дудки", 1.05f).With<UpgradeMuffler>(m => { m.sound = Build.Add<AudioSource>("dudki_sound", m.gameObject).gameObject; m.sound_volume = 1; }),
 				Part(up, "suspension", "suspension", "Sport suspension", "Спортивная подвеска").With<UpgradeSuspension>(s => { s.suspension_travel = 0.12f; s.suspension_rate = 35000; s.bump_rate = 3000; s.rebound_rate = 3500; s.fast_bump_factor = 0.4f; s.fast_rebound_factor = 0.4f; s.delta_wheel_position = 0.05f; s.delta_forward_wheel_position_dx = 0.03f; s.delta_rear_wheel_position_dx = 0.02f; }),
 				Part(up, "xenon", "xenon", "Xenon", "Ксенон").With<UpgradeXenon>(x => { x.XenonBrightness = 3; x.XenonColor = new Color(0.8f, 0.9f, 1); }),
 				Part(up, "wheels", "wheels", "Sport wheels", "Спортивные диски").With<UpgradeWheels>(w => { w.upgWheels = sport; w.tiresFront = w.tiresRear = CarDynamics.Tires.Sport; w.radius = 0.32f; w.rim_radius = 0.23f; w.wheel_width = 0.22f; w.wheel_mass = 16; w.forwardGripFactor = 1.2f; w.sidewaysGripFactor = 1.15f; }),
@@ -102,6 +103,14 @@ public static class CarPrefabs
 		u.requireList = requires == null ? new string[0] : new[] { requires };
 		u.deleteList = deletes == null ? new string[0] : new[] { deletes };
 		return u.gameObject;
+	}
+
+	static Transform Headlight(string name, GameObject car)
+	{
+		Light light = Build.Add<Light>(name, car);
+		light.intensity = 1.5f;
+		light.color = new Color(1, 0.95f, 0.8f);
+		return light.transform;
 	}
 
 	static GameObject With<C>(this GameObject part, System.Action<C> set) where C : Component

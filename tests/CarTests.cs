@@ -1,0 +1,318 @@
+using System.Text.RegularExpressions;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+public class CarTests : GameTest
+{
+	public CarTests() { CarPrefabs.RegisterAll(); }
+
+	static GameObject Spawn(string name)
+	{
+		return (GameObject)Object.Instantiate(Resources.Load(name, typeof(GameObject)));
+	}
+
+	static Upgradable UpgradableOf(GameObject car)
+	{
+		return car.transform.FindChild("Upgradable").GetComponent<Upgradable>();
+	}
+
+	[Fact]
+	public void J5_CarListShowsEachCarsFiguresAndParts()
+	{
+		PlayerPrefs.SetString("Lang", "EN");
+		ObscuredPrefs.SetInt("2107_turbo", 1);
+		Level(() =>
+		{
+			Garage g = Build.Add<Garage>("garage");
+			foreach (string label in new[] { "UpLabel", "l2107", "lUaz", "l2115", "l2101", "l2106", "l2107u", "lUazu", "l2115u", "l2101u", "l2106u" })
+				Build.Add<UILabel>(label);
+			g.u2107 = UpgradableOf(Spawn("2107"));
+			g.u2115 = UpgradableOf(Spawn("2115"));
+			g.uUaz = UpgradableOf(Spawn("Uaz"));
+			g.u2101 = UpgradableOf(Spawn("2101"));
+			g.u2106 = UpgradableOf(Spawn("2106"));
+		});
+		System.Func<string, string> text = n => GameObject.Find(n).GetComponent<UILabel>().text;
+		Assert.Equal("Select car", text("UpLabel"));
+		Assert.Equal("POWER:100bhp/5600rpm\nTORQUE:151NM/3400rpm\nWEIGHT:1060kg\nDRIVE:RWD", text("l2107"));
+		Assert.Equal("POWER:84bhp/4000rpm\nTORQUE:172NM/2500rpm\nWEIGHT:2070kg\nDRIVE:AWD", text("lUaz"));
+		Assert.Equal("\nTurbo", text("l2107u"));
+		Assert.Equal("full stock", text("lUazu"));
+	}
+
+	[Fact]
+	public void J18_SavedPartsAreFittedAgainAtStart()
+	{
+		PlayerPrefs.SetString("Lang", "EN");
+		ObscuredPrefs.SetInt("Uaz_turbo", 1);
+		ObscuredPrefs.SetInt("Uaz_xenon", 1);
+		ObscuredPrefs.SetInt("2101_ecu", 1);
+		GameObject car = null;
+		Level(() => car = Spawn("Uaz"));
+		Upgradable u = UpgradableOf(car);
+		Assert.True(u.loaded);
+		Assert.Equal("\nTurbo\nXenon", u.list);
+		Assert.Equal(109, u.powa);
+		Assert.Equal(84 * 1.3f, car.GetComponent<Drivetrain>().maxPower, 3);
+		Assert.Equal(0.5f, car.GetComponent<Drivetrain>().turboPressureMax);
+		Assert.True(car.GetComponent<SoundController>().hasTurbo);
+		Assert.Equal(3, car.transform.FindChild("Spotlight").gameObject.light.intensity);
+	}
+
+	[Fact]
+	public void J18_EngineAndGearboxPartsScaleTheDrivetrainAndComeOff()
+	{
+		GameObject car = null;
+		Level(() => car = Spawn("Uaz"));
+		Upgradable u = UpgradableOf(car);
+		Drivetrain dt = car.GetComponent<Drivetrain>();
+		System.Func<string, GameObject> part = n => u.transform.FindChild(n).gameObject;
+		float capacity = dt.EngineCapacity, ratio = dt.finalDriveRatio, shift = dt.shiftTime;
+
+		u.InstallUpgrade(part("turbo"));
+		u.InstallUpgrade(part("ecu"));
+		Assert.Equal(0.6f, dt.turboPressureMax, 4);
+		Assert.Equal(1, ObscuredPrefs.GetInt("Uaz_ecu", 0));
+		Assert.Equal(114, u.powa);
+		u.InstallUpgrade(part("block"));
+		Assert.Equal(0.5f, dt.turboPressureMax, 4);
+		Assert.Equal(capacity * 1.15f, dt.EngineCapacity, 4);
+		u.InstallUpgrade(part("shifter"));
+		u.InstallUpgrade(part("shortgear"));
+		Assert.Equal(shift / 5, dt.shiftTime, 4);
+		Assert.Equal(ratio * 1.25f, dt.finalDriveRatio, 4);
+
+		u.UnistallUpgrade(part("block"));
+		u.UnistallUpgrade(part("shifter"));
+		u.UnistallUpgrade(part("shortgear"));
+		u.UnistallUpgrade(part("turbo"));
+		Assert.Equal(0, dt.turboPressureMax);
+		Assert.Equal(0, ObscuredPrefs.GetInt("Uaz_turbo", 1));
+		Assert.Equal(capacity, dt.EngineCapacity, 4);
+		Assert.Equal(shift, dt.shiftTime, 4);
+		Assert.Equal(ratio, dt.finalDriveRatio, 4);
+		Assert.False(car.GetComponent<SoundController>().hasTurbo);
+	}
+
+	[Fact]
+	public void J18_ChassisPartsSetTheWheelsAndSuspensionAndComeOff()
+	{
+		GameObject car = null;
+		Level(() => car = Spawn("2106"));
+		Upgradable u = UpgradableOf(car);
+		Axles axles = car.GetComponent<Axles>();
+		Wheel fl = axles.allWheels[0];
+		Vector3 flAt = fl.transform.localPosition;
+		System.Func<string, GameObject> part = n => u.transform.FindChild(n).gameObject;
+
+		u.InstallUpgrade(part("wheels"));
+		Assert.Equal(0.32f, fl.radius);
+		Assert.Equal("sport_wheel", fl.model.name);
+		Assert.True(fl.model.activeSelf);
+		Assert.False(fl.transform.FindChild("standard_wheel").gameObject.activeSelf);
+		Assert.Equal(CarDynamics.Tires.Sport, fl.tires);
+		Assert.Equal(1.2f, axles.frontAxle.forwardGripFactor);
+		u.InstallUpgrade(part("suspension"));
+		Assert.Equal(35000, fl.suspensionRate);
+		Assert.Equal(flAt.x + 0.03f, fl.transform.localPosition.x, 4);
+		Assert.Equal(flAt.y + 0.05f, fl.transform.localPosition.y, 4);
+
+		u.UnistallUpgrade(part("suspension"));
+		u.UnistallUpgrade(part("wheels"));
+		Assert.Equal(20000, fl.suspensionRate);
+		Assert.Equal(flAt.x, fl.transform.localPosition.x, 4);
+		Assert.Equal(0.3f, fl.radius);
+		Assert.Equal("standard_wheel", fl.model.name);
+		Assert.True(fl.model.activeSelf);
+		Assert.Equal(CarDynamics.Tires.Standard, fl.tires);
+	}
+
+	[Fact]
+	public void J18_BodyLightAndSoundPartsChangeTheCarAndComeOff()
+	{
+		GameObject car = null;
+		Level(() => car = Spawn("2107"));
+		Upgradable u = UpgradableOf(car);
+		SoundController sc = car.GetComponent<SoundController>();
+		AxisCarController ac = car.GetComponent<AxisCarController>();
+		DashBoard dash = car.transform.FindChild("DashBoard").GetComponent<DashBoard>();
+		Light spot = ac.Spotlight.gameObject.light;
+		System.Func<string, GameObject> part = n => u.transform.FindChild(n).gameObject;
+
+		u.InstallUpgrade(part("xenon"));
+		Assert.Equal(3, spot.intensity);
+		Assert.Equal(new Color(0.8f, 0.9f, 1), spot.color);
+		u.InstallUpgrade(part("muffler"));
+		AudioSource muffler = sc.muffler;
+		Assert.True(muffler.isPlaying);
+		Assert.Equal(0.8f, muffler.volume);
+		u.InstallUpgrade(part("dudki"));
+		Assert.False(muffler.isPlaying);
+		Assert.Equal(0, ObscuredPrefs.GetInt("2107_muffler", 1));
+		Assert.True(sc.hasDrossels);
+		Assert.Equal(0.5f, ac.muffler_vol_in_car);
+		u.InstallUpgrade(part("turbo"));
+		u.InstallUpgrade(part("boost_gauge"));
+		u.InstallUpgrade(part("tacho"));
+		u.InstallUpgrade(part("spoiler_kit"));
+		u.InstallUpgrade(part("snorkel"));
+		Assert.Equal("boost_arrow", dash.boost_gauge_arrow.name);
+		Assert.Equal("tacho_needle2", dash.tachoMeterNeedleOnBoard2.name);
+		Assert.True(car.transform.FindChild("spoiler").gameObject.activeSelf);
+		Assert.False(car.transform.FindChild("trunk_lid").gameObject.activeSelf);
+		Assert.Equal(new Vector3(0.9f, 1.6f, 1.2f), car.transform.FindChild("Intake").localPosition);
+
+		u.UnistallUpgrade(part("xenon"));
+		u.UnistallUpgrade(part("dudki"));
+		u.UnistallUpgrade(part("boost_gauge"));
+		u.UnistallUpgrade(part("tacho"));
+		u.UnistallUpgrade(part("spoiler_kit"));
+		Assert.Equal(1.5f, spot.intensity);
+		Assert.Equal(new Color(1, 0.95f, 0.8f), spot.color);
+		Assert.Null(sc.muffler);
+		Assert.False(sc.hasDrossels);
+		Assert.Null(dash.boost_gauge_arrow);
+		Assert.Null(dash.tachoMeterNeedleOnBoard2);
+		Assert.False(car.transform.FindChild("spoiler").gameObject.activeSelf);
+		Assert.True(car.transform.FindChild("trunk_lid").gameObject.activeSelf);
+	}
+
+	static Dynamometer Dyno()
+	{
+		Dynamometer d = null;
+		Level(() =>
+		{
+			Material screen = new Material(Shader.Find("Screen"));
+			screen.mainTexture = new Texture2D(512, 512);
+			Build.MainCamera();
+			Build.Go("CarPos").At(0, 0, 0);
+			string[] wheels = { "WheelFL", "WheelFR", "WheelRL", "WheelRR" };
+			for (int i = 0; i < 4; i++)
+			{
+				MidatorWheelSensor s = Build.Add<MidatorWheelSensor>("WheelSensor" + (i + 1));
+				s.WheelName = wheels[i];
+				s.support = Build.Go("support" + i).transform;
+			}
+			for (int i = 1; i < 12; i++)
+			{
+				Build.Add<TextMesh>("label_rpm" + i);
+				if (i < 9) { Build.Add<TextMesh>("label_NM" + i); Build.Add<TextMesh>("label_PS" + i); }
+			}
+			Build.Add<TextMesh>("Power_caption");
+			Build.Add<TextMesh>("Torque_caption");
+			Build.Add<UISprite>("Fader").gameObject.AddComponent<FaderNGUI>();
+			d = Build.Add<Dynamometer>("Dynamometer");
+			d.screen_material = screen;
+			d.cam1 = Build.Go("cam1").At(0, 2, -5).transform;
+			d.cam2 = Build.Go("cam2").At(5, 2, 0).transform;
+		}, "dynamometer");
+		return d;
+	}
+
+	static int[] Peak(string caption, string unit)
+	{
+		Match m = Regex.Match(GameObject.Find(caption).GetComponent<TextMesh>().text, "^(\\d+) " + unit + " at (\\d+) rpm$");
+		Assert.True(m.Success);
+		return new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) };
+	}
+
+	static int Count(Texture2D texture, Color32 c)
+	{
+		int n = 0;
+		foreach (Color32 p in texture.GetPixels32()) if (p.r == c.r && p.g == c.g && p.b == c.b) n++;
+		return n;
+	}
+
+	[Fact]
+	public void J19_DynoRunDrawsTheCurvesOfTheCarAndOfItsFittedParts()
+	{
+		Dynamometer d = Dyno();
+		Texture screen = d.screen_material.mainTexture;
+		GameObject car = GameObject.Find("Uaz(Clone)");
+		Assert.True(car.GetComponent<Drivetrain>().onDyno);
+		Host.Step(400);
+		int[] power = Peak("Power_caption", "HP"), torque = Peak("Torque_caption", "NM");
+		Assert.InRange(power[0], 83, 85);
+		Assert.InRange(power[1], 3900, 4100);
+		Assert.InRange(torque[0], 171, 173);
+		Assert.InRange(torque[1], 2400, 2600);
+		Texture2D graph = (Texture2D)d.screen_material.mainTexture;
+		Assert.NotSame(screen, graph);
+		Assert.True(Count(graph, new Color32(255, 0, 0, 255)) > 20);
+		Assert.True(Count(graph, new Color32(0, 255, 0, 255)) > 20);
+		Assert.Equal(power[0], ObscuredPrefs.GetInt("Uaz_DynoMaxPower", 0));
+		Host.Step(400);
+		Assert.Equal(new Vector3(5, 2, 0), Camera.main.transform.position);
+
+		UpgradableOf(car).InstallUpgrade(UpgradableOf(car).transform.FindChild("turbo").gameObject);
+		d.Reload();
+		Assert.Same(screen, d.screen_material.mainTexture);
+		Host.Step(30);
+		Assert.Equal(2, Host.Loaded.Count);
+		Host.Step(400);
+		Assert.True(Peak("Power_caption", "HP")[0] > power[0] * 1.3f);
+	}
+
+	[Fact]
+	public void J19_RearDrivenCarKeepsItsRearSensorsAndExitFadesToItsLevel()
+	{
+		ObscuredPrefs.SetString("CarName", "2101");
+		Dynamometer d = Dyno();
+		Texture screen = d.screen_material.mainTexture;
+		Assert.True(GameObject.Find("2101(Clone)").rigidbody.isKinematic);
+		Assert.Null(GameObject.Find("WheelSensor1"));
+		Assert.Equal(new Vector3(-1.55f, 0.326f, -1.2f), GameObject.Find("WheelSensor3").transform.position);
+		Transform rearLeft = GameObject.Find("WheelRL").transform;
+		Assert.False(rearLeft.FindChild("standard_wheel").gameObject.activeSelf);
+		Assert.NotNull(rearLeft.FindChild("support2"));
+
+		ExitDynoClick exit = Build.Add<ExitDynoClick>("exit");
+		Click(exit);
+		Host.Step(600);
+		Assert.Equal("dynamometer", Application.loadedLevelName);
+		Assert.NotSame(screen, d.screen_material.mainTexture);
+		exit.levelName = "garage";
+		Click(exit);
+		Assert.Same(screen, d.screen_material.mainTexture);
+		Host.Step(30);
+		Assert.Equal("garage", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J31_MovingObjectsFlySailAndTurn()
+	{
+		ObscuredPrefs.SetString("CarName", "2115");
+		MidatorPlane plane = null;
+		Parom ferry = null;
+		TestRotarion mill = null;
+		MeshFilter pivot = null;
+		Level(() =>
+		{
+			Build.Go("StartPos").At(3, 1, 7);
+			ferry = Build.Add<Parom>("ferry");
+			plane = Build.Add<MidatorPlane>("plane");
+			plane.from = Build.Go("from").At(0, 100, 0).transform;
+			plane.to = Build.Go("to").At(800, 100, 0).transform;
+			mill = Build.Add<TestRotarion>("mill");
+			pivot = Build.Add<MeshFilter>("pivot");
+			pivot.sharedMesh = new Mesh();
+			pivot.sharedMesh.vertices = new[] { new Vector3(1, 2, 3) };
+			pivot.gameObject.AddComponent<RotatePivot180>();
+		});
+		GameObject car = GameObject.Find("2115(Clone)");
+		Assert.Equal(new Vector3(3, 1, 7), car.transform.position);
+		Assert.Equal(0, car.GetComponent<AxisCarController>().view);
+		Vector3 turned = pivot.mesh.vertices[0];
+		Assert.Equal(-1, turned.x, 4);
+		Assert.Equal(-3, turned.z, 4);
+
+		plane.Validate();
+		Host.Step(50);
+		Assert.Equal(80, plane.transform.position.x, 2);
+		Assert.Equal(2.04f, ferry.transform.position.z, 3);
+		Assert.Equal(10, Vector3.Dot(mill.transform.forward, Vector3.right) * 180 / 3.14159f, 0);
+		Host.Step(450);
+		Assert.False(plane);
+	}
+}
