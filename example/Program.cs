@@ -59,7 +59,7 @@ public static class Program
 		{
 			Transform[] panels = { g.trCaption, g.trMenu, g.trCarLabels, g.trOptionsPnl, g.trBackButton, g.trLeadersPanel, g.trConsole, g.trLbSteer };
 			Console.WriteLine("panels: " + string.Join(", ", panels.Where(p => p.gameObject.activeInHierarchy).Select(p => p.name)));
-			Console.WriteLine("car: " + ObscuredCarName() + " | power: " + g.engine_power.text + " | torque: " + g.engine_torque.text
+			Console.WriteLine("car: " + Find<Upgradable>("Upgradable").car_name + " | power: " + g.engine_power.text + " | torque: " + g.engine_torque.text
 				+ " | weight: " + g.weight_label.text + " | drive: " + g.drive_label.text);
 			Console.WriteLine("parts: " + g.specs_label.text.Trim().Replace("\n", ", "));
 			UITextList list = g.trConsole.GetComponentsInChildren<UITextList>().FirstOrDefault();
@@ -72,10 +72,5 @@ public static class Program
 		foreach (string url in Host.Urls.Skip(urlsShown)) Console.WriteLine("url opened: " + url);
 		urlsShown = Host.Urls.Count;
 		if (Host.Quits > 0) Console.WriteLine("the game quit");
-	}
-
-	static string ObscuredCarName()
-	{
-		return CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("CarName", "Uaz");
 	}
 }

@@ -276,6 +276,7 @@ public class DrivingTests : GameTest
 	public void J26_NightLightingFollowsTheHour()
 	{
 		Material lit = new Material(Shader.Find("Lit")), glow = new Material(Shader.Find("Glow")), chrome = new Material(Shader.Find("Chrome"));
+		Material plain = new Material(Shader.Find("Plain"));
 		Cubemap cube = new Cubemap(64);
 		Host.Asset("Cubemaps/way1", cube);
 		RenderSettings.ambientLight = new Color(0.5f, 0.5f, 0.5f);
@@ -285,6 +286,7 @@ public class DrivingTests : GameTest
 			Build.Add<Light>("Light");
 			Build.Add<NightIlluminator>("night").materials = new[] { lit };
 			Build.Add<AmbientEmission>("ambient").mats = new[] { glow };
+			Build.Add<AmbientEmissionSimple>("simple").mats = new[] { plain };
 			Build.Add<ReflectionMaterials>("reflections").reflections = new[] { chrome };
 			lamp = Build.Add<MeshRenderer>("lamp");
 			lamp.material = lit;
@@ -293,6 +295,7 @@ public class DrivingTests : GameTest
 		Assert.True(h.isNight);
 		Assert.Equal(1.3f, lit.GetFloat("_EmissionLM"));
 		Assert.Equal(0.32f, glow.GetColor("_Emission").g, 4);
+		Assert.Equal(0.32f, plain.GetColor("_Emission").r, 4);
 		Assert.Equal(0.32f, chrome.GetColor("_ReflectColor").b, 4);
 		Assert.Same(cube, chrome.GetTexture("_Cube"));
 		Assert.Equal(4, lamp.material.GetFloat("_EmissionLM"));

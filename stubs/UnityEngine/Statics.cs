@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public enum HideFlags { None = 0, DontSave = 52 }
 	public enum Space { World, Self }
-	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, WindowsEditor, Android }
+	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, Android }
 	public enum LightShadows { None, Hard, Soft }
 	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
