@@ -4,6 +4,7 @@
 // command clicked through the MenuButton. After each line it prints what the screen shows.
 // The engine's log (Debug.Log, OpenURL, Quit) goes to standard error.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -69,6 +70,8 @@ public static class Program
 				consoleLinesShown = list.lines.Count;
 			}
 		}
+		foreach (KeyValuePair<string, Color> label in Host.GuiLabels)
+			Console.WriteLine(string.Format("on screen: {0} (colour {1:0.##} {2:0.##} {3:0.##})", label.Key, label.Value.r, label.Value.g, label.Value.b));
 		foreach (string url in Host.Urls.Skip(urlsShown)) Console.WriteLine("url opened: " + url);
 		urlsShown = Host.Urls.Count;
 		if (Host.Quits > 0) Console.WriteLine("the game quit");

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FaderNGUI : MonoBehaviour {
 
-	public float fadeTime = 0.5f;
+	const float FadeTime = 0.5f;
 	private UIWidget widget;
 	private string levelToLoad;
 	private float alpha;
@@ -22,7 +22,7 @@ public class FaderNGUI : MonoBehaviour {
 
 	void Update () {
 		if (levelToLoad == null) return;
-		alpha += Time.deltaTime / fadeTime;
+		alpha += Time.deltaTime / FadeTime;
 		widget.color = new Color(0, 0, 0, Mathf.Clamp01(alpha));
 		if (alpha >= 1) {
 			Application.LoadLevel(levelToLoad);

@@ -13,8 +13,8 @@ public class Highway : MonoBehaviour {
 	public string[] upgrades;
 
 	// The night runs from NightStart to NightEnd o'clock.
-	public const float NightStart = 21f;
-	public const float NightEnd = 6f;
+	const float NightStart = 21f;
+	const float NightEnd = 6f;
 
 	private TOD_Sky sky;
 	private Upgradable u;

@@ -7,7 +7,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class MidatorLeaderBoard : MonoBehaviour {
 
-	public string leaderboardID = "lb100kmh";
+	const string LeaderboardID = "lb100kmh";
 
 	public void Connect () {
 		Social.localUser.Authenticate(success => Debug.Log("Leaderboard connected: " + success));
@@ -19,7 +19,7 @@ public class MidatorLeaderBoard : MonoBehaviour {
 	public void SubmitScore () {
 		if (ObscuredPrefs.GetBool("b_result_100mkh", false)) {
 			long score = Mathf.RoundToInt(ObscuredPrefs.GetFloat("result_100kmh", 0) * 1000);
-			Social.ReportScore(score, leaderboardID, success => Debug.Log("Score submitted: " + success));
+			Social.ReportScore(score, LeaderboardID, success => Debug.Log("Score submitted: " + success));
 		}
 	}
 

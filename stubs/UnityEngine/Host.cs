@@ -1,6 +1,8 @@
 // The engine stand-in's host handle: what Unity's player does for the scripts. The example and the
 // tests register levels and prefabs here, step frames, feed keys and touches, set the platform,
 // and read what was logged, loaded, opened or quit. Nothing in src/ uses it.
+// AddComponent and Instantiate run Awake at once, but while a level is being built Awake waits
+// until the whole level stands, as Unity awakes a loaded scene after reading its fields.
 using System;
 using System.Collections.Generic;
 using System.Linq;
