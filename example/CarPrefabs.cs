@@ -16,9 +16,9 @@ public static class CarPrefabs
 		Register("2115", T.FWD, 1100, 78, 5400, 120, 3000, 6200);
 	}
 
-	static GameObject Register(string name, T drive, float mass, float hp, float hpRpm, float nm, float nmRpm, float maxRpm)
+	static void Register(string name, T drive, float mass, float hp, float hpRpm, float nm, float nmRpm, float maxRpm)
 	{
-		return Host.Prefab(name, car =>
+		Host.Prefab(name, car =>
 		{
 			car.AddComponent<Rigidbody>().mass = mass;
 			Drivetrain dt = car.AddComponent<Drivetrain>();

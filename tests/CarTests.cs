@@ -17,6 +17,16 @@ public class CarTests : GameTest
 		return car.transform.FindChild("Upgradable").GetComponent<Upgradable>();
 	}
 
+	/// <summary>A level that holds one spawned car, after its first frame.</summary>
+	static Upgradable SpawnInLevel(string name)
+	{
+		GameObject car = null;
+		Level(() => car = Spawn(name));
+		return UpgradableOf(car);
+	}
+
+	static GameObject Part(Upgradable u, string name) { return u.transform.FindChild(name).gameObject; }
+
 	[Fact]
 	public void J5_CarListShowsEachCarsFiguresAndParts()
 	{
@@ -63,30 +73,28 @@ public class CarTests : GameTest
 	[Fact]
 	public void J18_EngineAndGearboxPartsScaleTheDrivetrainAndComeOff()
 	{
-		GameObject car = null;
-		Level(() => car = Spawn("Uaz"));
-		Upgradable u = UpgradableOf(car);
+		Upgradable u = SpawnInLevel("Uaz");
+		GameObject car = u.transform.root.gameObject;
 		Drivetrain dt = car.GetComponent<Drivetrain>();
-		System.Func<string, GameObject> part = n => u.transform.FindChild(n).gameObject;
 		float capacity = dt.EngineCapacity, ratio = dt.finalDriveRatio, shift = dt.shiftTime;
 
-		u.InstallUpgrade(part("turbo"));
-		u.InstallUpgrade(part("ecu"));
+		u.InstallUpgrade(Part(u, "turbo"));
+		u.InstallUpgrade(Part(u, "ecu"));
 		Assert.Equal(0.6f, dt.turboPressureMax, 4);
 		Assert.Equal(1, ObscuredPrefs.GetInt("Uaz_ecu", 0));
 		Assert.Equal(114, u.powa);
-		u.InstallUpgrade(part("block"));
+		u.InstallUpgrade(Part(u, "block"));
 		Assert.Equal(0.5f, dt.turboPressureMax, 4);
 		Assert.Equal(capacity * 1.15f, dt.EngineCapacity, 4);
-		u.InstallUpgrade(part("shifter"));
-		u.InstallUpgrade(part("shortgear"));
+		u.InstallUpgrade(Part(u, "shifter"));
+		u.InstallUpgrade(Part(u, "shortgear"));
 		Assert.Equal(shift / 5, dt.shiftTime, 4);
 		Assert.Equal(ratio * 1.25f, dt.finalDriveRatio, 4);
 
-		u.UnistallUpgrade(part("block"));
-		u.UnistallUpgrade(part("shifter"));
-		u.UnistallUpgrade(part("shortgear"));
-		u.UnistallUpgrade(part("turbo"));
+		u.UnistallUpgrade(Part(u, "block"));
+		u.UnistallUpgrade(Part(u, "shifter"));
+		u.UnistallUpgrade(Part(u, "shortgear"));
+		u.UnistallUpgrade(Part(u, "turbo"));
 		Assert.Equal(0, dt.turboPressureMax);
 		Assert.Equal(0, ObscuredPrefs.GetInt("Uaz_turbo", 1));
 		Assert.Equal(capacity, dt.EngineCapacity, 4);
@@ -98,28 +106,25 @@ public class CarTests : GameTest
 	[Fact]
 	public void J18_ChassisPartsSetTheWheelsAndSuspensionAndComeOff()
 	{
-		GameObject car = null;
-		Level(() => car = Spawn("2106"));
-		Upgradable u = UpgradableOf(car);
-		Axles axles = car.GetComponent<Axles>();
+		Upgradable u = SpawnInLevel("2106");
+		Axles axles = u.transform.root.GetComponent<Axles>();
 		Wheel fl = axles.allWheels[0];
 		Vector3 flAt = fl.transform.localPosition;
-		System.Func<string, GameObject> part = n => u.transform.FindChild(n).gameObject;
 
-		u.InstallUpgrade(part("wheels"));
+		u.InstallUpgrade(Part(u, "wheels"));
 		Assert.Equal(0.32f, fl.radius);
 		Assert.Equal("sport_wheel", fl.model.name);
 		Assert.True(fl.model.activeSelf);
 		Assert.False(fl.transform.FindChild("standard_wheel").gameObject.activeSelf);
 		Assert.Equal(CarDynamics.Tires.Sport, fl.tires);
 		Assert.Equal(1.2f, axles.frontAxle.forwardGripFactor);
-		u.InstallUpgrade(part("suspension"));
+		u.InstallUpgrade(Part(u, "suspension"));
 		Assert.Equal(35000, fl.suspensionRate);
 		Assert.Equal(flAt.x + 0.03f, fl.transform.localPosition.x, 4);
 		Assert.Equal(flAt.y + 0.05f, fl.transform.localPosition.y, 4);
 
-		u.UnistallUpgrade(part("suspension"));
-		u.UnistallUpgrade(part("wheels"));
+		u.UnistallUpgrade(Part(u, "suspension"));
+		u.UnistallUpgrade(Part(u, "wheels"));
 		Assert.Equal(20000, fl.suspensionRate);
 		Assert.Equal(flAt.x, fl.transform.localPosition.x, 4);
 		Assert.Equal(0.3f, fl.radius);
@@ -131,43 +136,41 @@ public class CarTests : GameTest
 	[Fact]
 	public void J18_BodyLightAndSoundPartsChangeTheCarAndComeOff()
 	{
-		GameObject car = null;
-		Level(() => car = Spawn("2107"));
-		Upgradable u = UpgradableOf(car);
+		Upgradable u = SpawnInLevel("2107");
+		GameObject car = u.transform.root.gameObject;
 		SoundController sc = car.GetComponent<SoundController>();
 		AxisCarController ac = car.GetComponent<AxisCarController>();
 		DashBoard dash = car.transform.FindChild("DashBoard").GetComponent<DashBoard>();
 		Light spot = ac.Spotlight.gameObject.light;
-		System.Func<string, GameObject> part = n => u.transform.FindChild(n).gameObject;
 
-		u.InstallUpgrade(part("xenon"));
+		u.InstallUpgrade(Part(u, "xenon"));
 		Assert.Equal(3, spot.intensity);
 		Assert.Equal(new Color(0.8f, 0.9f, 1), spot.color);
-		u.InstallUpgrade(part("muffler"));
+		u.InstallUpgrade(Part(u, "muffler"));
 		AudioSource muffler = sc.muffler;
 		Assert.True(muffler.isPlaying);
 		Assert.Equal(0.8f, muffler.volume);
-		u.InstallUpgrade(part("dudki"));
+		u.InstallUpgrade(Part(u, "dudki"));
 		Assert.False(muffler.isPlaying);
 		Assert.Equal(0, ObscuredPrefs.GetInt("2107_muffler", 1));
 		Assert.True(sc.hasDrossels);
 		Assert.Equal(0.5f, ac.muffler_vol_in_car);
-		u.InstallUpgrade(part("turbo"));
-		u.InstallUpgrade(part("boost_gauge"));
-		u.InstallUpgrade(part("tacho"));
-		u.InstallUpgrade(part("spoiler_kit"));
-		u.InstallUpgrade(part("snorkel"));
+		u.InstallUpgrade(Part(u, "turbo"));
+		u.InstallUpgrade(Part(u, "boost_gauge"));
+		u.InstallUpgrade(Part(u, "tacho"));
+		u.InstallUpgrade(Part(u, "spoiler_kit"));
+		u.InstallUpgrade(Part(u, "snorkel"));
 		Assert.Equal("boost_arrow", dash.boost_gauge_arrow.name);
 		Assert.Equal("tacho_needle2", dash.tachoMeterNeedleOnBoard2.name);
 		Assert.True(car.transform.FindChild("spoiler").gameObject.activeSelf);
 		Assert.False(car.transform.FindChild("trunk_lid").gameObject.activeSelf);
 		Assert.Equal(new Vector3(0.9f, 1.6f, 1.2f), car.transform.FindChild("Intake").localPosition);
 
-		u.UnistallUpgrade(part("xenon"));
-		u.UnistallUpgrade(part("dudki"));
-		u.UnistallUpgrade(part("boost_gauge"));
-		u.UnistallUpgrade(part("tacho"));
-		u.UnistallUpgrade(part("spoiler_kit"));
+		u.UnistallUpgrade(Part(u, "xenon"));
+		u.UnistallUpgrade(Part(u, "dudki"));
+		u.UnistallUpgrade(Part(u, "boost_gauge"));
+		u.UnistallUpgrade(Part(u, "tacho"));
+		u.UnistallUpgrade(Part(u, "spoiler_kit"));
 		Assert.Equal(1.5f, spot.intensity);
 		Assert.Equal(new Color(1, 0.95f, 0.8f), spot.color);
 		Assert.Null(sc.muffler);
@@ -245,7 +248,7 @@ public class CarTests : GameTest
 		Host.Step(400);
 		Assert.Equal(new Vector3(5, 2, 0), Camera.main.transform.position);
 
-		UpgradableOf(car).InstallUpgrade(UpgradableOf(car).transform.FindChild("turbo").gameObject);
+		UpgradableOf(car).InstallUpgrade(Part(UpgradableOf(car), "turbo"));
 		d.Reload();
 		Assert.Same(screen, d.screen_material.mainTexture);
 		Host.Step(30);

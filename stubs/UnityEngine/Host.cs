@@ -98,7 +98,7 @@ namespace UnityEngine
 					}
 				Phase("FixedUpdate", g => true);
 				Phase("Update", g => true);
-				Phase("OnAnimatorIK", g => g.GetComponent<Animator>() != null && g.GetComponent<Animator>().enabled);
+				Phase("OnAnimatorIK", g => { Animator a = g.GetComponent<Animator>(); return a != null && a.enabled; });
 				GuiLabels.Clear();
 				Phase("OnGUI", g => true);
 				if (pendingLevel != null) LoadPending();
