@@ -13,7 +13,14 @@ public class Garage : MonoBehaviour {
 	public Upgradable u2101;
 	public Upgradable u2106;
 
-	void Start () {
+	private bool shown;
+
+	// Each car's Upgradable loads its own parts in Start and then sets loaded; the labels are
+	// filled once, when all five have loaded.
+	void Update () {
+		if (shown || !(u2106.loaded && u2101.loaded && u2107.loaded && u2115.loaded && uUaz.loaded))
+			return;
+		shown = true;
 		// Defaults to RU when no language is saved.
 		lang = PlayerPrefs.GetString("Lang", "RU");
 		// All these names must exist in the scene. Otherwise Find returns null and GetComponent
@@ -31,13 +38,6 @@ public class Garage : MonoBehaviour {
 		UILabel l2101u = (UILabel)GameObject.Find("l2101u").GetComponent(typeof(UILabel));
 		UILabel l2106u = (UILabel)GameObject.Find("l2106u").GetComponent(typeof(UILabel));
 
-		// Each car's LoadUpgrades runs before its list, powa and moment fields are read below.
-		u2106.LoadUpgrades();
-		u2101.LoadUpgrades();
-		u2107.LoadUpgrades();
-		u2115.LoadUpgrades();
-		uUaz.LoadUpgrades();
-		
 		l2106u.text = u2106.list;
 		l2101u.text = u2101.list;
 		l2107u.text = u2107.list;

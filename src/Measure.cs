@@ -90,7 +90,7 @@ public class Measure : MonoBehaviour {
 			if(!score200kmh){
 				result_200kmh = Time.timeSinceLevelLoad - start_time;
 			}
-			result_maxspeed = Mathf.Abs(car.rigidbody.velocity.z) * 3.6f;
+			result_maxspeed = Mathf.Max(result_maxspeed, Mathf.Abs(car.rigidbody.velocity.z) * 3.6f);
 		} 		
 	}
 	

@@ -100,6 +100,9 @@ public class MidatorAnimatedSprite : MonoBehaviour
 	public void StartAnimation()
 	{
 		start_time = Time.timeSinceLevelLoad;
+		// The first cell shows for one frame length from now.
+		last_frame_time = start_time;
+		SetFrameToMaterial();
 		started = true;
 	}
 }

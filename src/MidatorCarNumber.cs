@@ -26,22 +26,22 @@ public class MidatorCarNumber : MonoBehaviour {
 			case CarNumberStyle.cnsProstoi:
 			// Slot 1 gets the number and slot 0 the region. Each plate is picked separately, so
 			// front and back can differ.
-			mat_n1[1] = cn.numbers[UnityEngine.Random.Range(0,cn.numbers.Length-1)]; 
-			mat_n1[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length-1)];
-			mat_n2[1] = cn.numbers[UnityEngine.Random.Range(0,cn.numbers.Length-1)]; 
-			mat_n2[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length-1)];
+			mat_n1[1] = cn.numbers[UnityEngine.Random.Range(0,cn.numbers.Length)]; 
+			mat_n1[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length)];
+			mat_n2[1] = cn.numbers[UnityEngine.Random.Range(0,cn.numbers.Length)]; 
+			mat_n2[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length)];
 			break;
 			case CarNumberStyle.cnsBlatnoy:
-			mat_n1[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length-1)]; 
-			mat_n1[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length-1)];
-			mat_n2[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length-1)]; 
-			mat_n2[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length-1)];
+			mat_n1[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length)]; 
+			mat_n1[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length)];
+			mat_n2[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length)]; 
+			mat_n2[0] = cn.regions[UnityEngine.Random.Range(0,cn.regions.Length)];
 			break;
 			case CarNumberStyle.cnsPravitelstvo:
-			mat_n1[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length-1)]; 
-			mat_n1[0] = cn.cool_regions[UnityEngine.Random.Range(0,cn.cool_regions.Length-1)];
-			mat_n2[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length-1)]; 
-			mat_n2[0] = cn.cool_regions[UnityEngine.Random.Range(0,cn.cool_regions.Length-1)];
+			mat_n1[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length)]; 
+			mat_n1[0] = cn.cool_regions[UnityEngine.Random.Range(0,cn.cool_regions.Length)];
+			mat_n2[1] = cn.cool_numbers[UnityEngine.Random.Range(0,cn.cool_numbers.Length)]; 
+			mat_n2[0] = cn.cool_regions[UnityEngine.Random.Range(0,cn.cool_regions.Length)];
 			break;
     	}	
 		number1.renderer.materials = mat_n1;

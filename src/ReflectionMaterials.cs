@@ -19,6 +19,7 @@ public class ReflectionMaterials : MonoBehaviour
         {
             m.SetTexture("_Cube", tex);
         }
+        TurnLight(hw.isNight);
     }
 
     void Update()
@@ -39,8 +40,8 @@ public class ReflectionMaterials : MonoBehaviour
     }
 
 	/// <summary>
-	/// Emission is rewritten only when hw.isNight differs from SetNight. SetNight starts true, so
-	/// the first daytime frame switches emission to 0.
+	/// Start sets emission for the hour the level begins at; after that it is rewritten only when
+	/// hw.isNight differs from SetNight.
 	/// </summary>
 	void CheckNight()
 	{

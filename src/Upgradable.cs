@@ -83,6 +83,7 @@ public class Upgradable : MonoBehaviour {
 		RememberStartWheelParams ();
 		RememberSuspensionParams ();
 		RememberLightParameters ();
+		RememberIntakePos ();
 		
 		LoadUpgrades ();
 	}
@@ -637,8 +638,7 @@ public class Upgradable : MonoBehaviour {
 			// Both "Intake" and "SnorkelIntake" must be children of the root object.
 			gameObject.transform.root.FindChild("Intake").transform.localPosition = gameObject.transform.root.FindChild("SnorkelIntake").transform.localPosition;
 		} else {
-			// IntakeLocalPos is filled only by RememberIntakePos, which looks up "Intake" on this
-			// object rather than on the root.
+			// Back to the place that Start remembered.
 			gameObject.transform.root.FindChild("Intake").transform.localPosition = IntakeLocalPos;
 		}
 	}
@@ -738,6 +738,6 @@ public class Upgradable : MonoBehaviour {
 	}
 	
 	void RememberIntakePos() {
-		IntakeLocalPos = gameObject.transform.FindChild("Intake").transform.localPosition;
+		IntakeLocalPos = gameObject.transform.root.FindChild("Intake").transform.localPosition;
 	}
 }

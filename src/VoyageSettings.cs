@@ -100,10 +100,12 @@ public class VoyageSettings : MonoBehaviour
             QualitySettings.SetQualityLevel(Quality);
         }
         int farclip = ObscuredPrefs.GetInt("farclip", -1);
-        // Unlike Start, any value of 0 or more is applied here, including small ones.
+        // Unlike Start, any value of 0 or more is applied here, including small ones, and
+        // automatic detail steps on from it.
         if (farclip > -1)
         {
             Camera.main.farClipPlane = farclip;
+            fov = farclip;
         }
         int fps = ObscuredPrefs.GetInt("fps", 0);
         this.showFPS = (fps == 1);

@@ -27,28 +27,36 @@ public class CarTests : GameTest
 
 	static GameObject Part(Upgradable u, string name) { return u.transform.FindChild(name).gameObject; }
 
-	[Fact]
-	public void J5_CarListShowsEachCarsFiguresAndParts()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void J5_CarListShowsEachCarsFiguresAndParts(bool garageFirst)
 	{
 		PlayerPrefs.SetString("Lang", "EN");
 		ObscuredPrefs.SetInt("2107_turbo", 1);
+		ObscuredPrefs.SetInt("Uaz_xenon", 1);
 		Level(() =>
 		{
+			Upgradable[] cars = null;
+			System.Action spawn = () => cars = System.Array.ConvertAll(new[] { "2107", "2115", "Uaz", "2101", "2106" }, n => UpgradableOf(Spawn(n)));
+			if (!garageFirst) spawn();
 			Garage g = Build.Add<Garage>("garage");
 			foreach (string label in new[] { "UpLabel", "l2107", "lUaz", "l2115", "l2101", "l2106", "l2107u", "lUazu", "l2115u", "l2101u", "l2106u" })
 				Build.Add<UILabel>(label);
-			g.u2107 = UpgradableOf(Spawn("2107"));
-			g.u2115 = UpgradableOf(Spawn("2115"));
-			g.uUaz = UpgradableOf(Spawn("Uaz"));
-			g.u2101 = UpgradableOf(Spawn("2101"));
-			g.u2106 = UpgradableOf(Spawn("2106"));
+			if (garageFirst) spawn();
+			g.u2107 = cars[0];
+			g.u2115 = cars[1];
+			g.uUaz = cars[2];
+			g.u2101 = cars[3];
+			g.u2106 = cars[4];
 		});
 		System.Func<string, string> text = n => GameObject.Find(n).GetComponent<UILabel>().text;
 		Assert.Equal("Select car", text("UpLabel"));
 		Assert.Equal("POWER:100bhp/5600rpm\nTORQUE:151NM/3400rpm\nWEIGHT:1060kg\nDRIVE:RWD", text("l2107"));
 		Assert.Equal("POWER:84bhp/4000rpm\nTORQUE:172NM/2500rpm\nWEIGHT:2070kg\nDRIVE:AWD", text("lUaz"));
 		Assert.Equal("\nTurbo", text("l2107u"));
-		Assert.Equal("full stock", text("lUazu"));
+		Assert.Equal("\nXenon", text("lUazu"));
+		Assert.Equal("full stock", text("l2101u"));
 	}
 
 	[Fact]
@@ -171,6 +179,7 @@ public class CarTests : GameTest
 		u.UnistallUpgrade(Part(u, "boost_gauge"));
 		u.UnistallUpgrade(Part(u, "tacho"));
 		u.UnistallUpgrade(Part(u, "spoiler_kit"));
+		u.UnistallUpgrade(Part(u, "snorkel"));
 		Assert.Equal(1.5f, spot.intensity);
 		Assert.Equal(new Color(1, 0.95f, 0.8f), spot.color);
 		Assert.Null(sc.muffler);
@@ -179,6 +188,7 @@ public class CarTests : GameTest
 		Assert.Null(dash.tachoMeterNeedleOnBoard2);
 		Assert.False(car.transform.FindChild("spoiler").gameObject.activeSelf);
 		Assert.True(car.transform.FindChild("trunk_lid").gameObject.activeSelf);
+		Assert.Equal(new Vector3(0.5f, 0.8f, 1.5f), car.transform.FindChild("Intake").localPosition);
 	}
 
 	static Dynamometer Dyno()

@@ -180,6 +180,9 @@ public class DrivingTests : GameTest
 		Host.Step();
 		Assert.Equal("Accel 0-100km/h:" + best.ToString(".00 s"), m.la100kmh.text);
 		Assert.Equal("Max Speed:108 km/h", m.laMaxSpeed.text);
+		body.velocity = new Vector3(0, 0, 20);
+		Host.Step();
+		Assert.Equal("Max Speed:108 km/h", m.laMaxSpeed.text);
 		m.gameObject.SendMessage("OnCollisionEnter", new Collision(h.car, Vector3.zero));
 		Host.Step();
 		Assert.Equal("menu", Application.loadedLevelName);
@@ -297,6 +300,7 @@ public class DrivingTests : GameTest
 		Assert.Equal(0.32f, glow.GetColor("_Emission").g, 4);
 		Assert.Equal(0.32f, plain.GetColor("_Emission").r, 4);
 		Assert.Equal(0.32f, chrome.GetColor("_ReflectColor").b, 4);
+		Assert.Equal(2, chrome.GetFloat("_EmissionLM"));
 		Assert.Same(cube, chrome.GetTexture("_Cube"));
 		Assert.Equal(4, lamp.material.GetFloat("_EmissionLM"));
 
@@ -333,30 +337,43 @@ public class DrivingTests : GameTest
 	[Fact]
 	public void J30_NumberPlatesTakeTheirStylesMaterialsAndShowNearThePlayer()
 	{
-		Material number = new Material(Shader.Find("n")), region = new Material(Shader.Find("r"));
-		Material cool = new Material(Shader.Find("cn")), coolRegion = new Material(Shader.Find("cr"));
-		MidatorCarNumber plates = null;
+		System.Func<string, Material[]> pool = n => new[] { new Material(Shader.Find(n + "1")), new Material(Shader.Find(n + "2")) };
+		Material[] numbers = pool("n"), regions = pool("r"), cool = pool("cn"), coolRegions = pool("cr");
+		var plates = new System.Collections.Generic.List<MidatorCarNumber>();
 		Drive(() =>
 		{
 			CarNumbers pools = Build.Add<CarNumbers>("CarNumbers");
-			pools.numbers = new[] { number };
-			pools.regions = new[] { region };
-			pools.cool_numbers = new[] { cool };
-			pools.cool_regions = new[] { coolRegion };
-			GameObject traffic = Build.Go("traffic").At(0, 0, 150);
-			traffic.AddComponent<MidatorTrafficCar>();
-			plates = traffic.AddComponent<MidatorCarNumber>();
-			plates.style = MidatorCarNumber.CarNumberStyle.cnsBlatnoy;
-			plates.number1 = Build.Add<MeshRenderer>("front", traffic).gameObject;
-			plates.number2 = Build.Add<MeshRenderer>("back", traffic).gameObject;
-			plates.number1.renderer.materials = plates.number2.renderer.materials = new Material[2];
+			pools.numbers = numbers;
+			pools.regions = regions;
+			pools.cool_numbers = cool;
+			pools.cool_regions = coolRegions;
+			foreach (MidatorCarNumber.CarNumberStyle style in System.Enum.GetValues(typeof(MidatorCarNumber.CarNumberStyle)))
+				for (int i = 0; i < 20; i++)
+				{
+					GameObject traffic = Build.Go("traffic").At(0, 0, 150);
+					traffic.AddComponent<MidatorTrafficCar>();
+					MidatorCarNumber p = traffic.AddComponent<MidatorCarNumber>();
+					p.style = style;
+					p.number1 = Build.Add<MeshRenderer>("front", traffic).gameObject;
+					p.number2 = Build.Add<MeshRenderer>("back", traffic).gameObject;
+					p.number1.renderer.materials = p.number2.renderer.materials = new Material[2];
+					plates.Add(p);
+				}
 		});
-		Assert.Equal(new[] { region, cool }, plates.number1.renderer.sharedMaterials);
-		Assert.Equal(new[] { region, cool }, plates.number2.renderer.sharedMaterials);
-		Assert.True(plates.number1.renderer.enabled);
-		plates.gameObject.At(0, 0, 250);
+		var used = new System.Collections.Generic.HashSet<Material>();
+		foreach (MidatorCarNumber p in plates)
+			foreach (GameObject plate in new[] { p.number1, p.number2 })
+			{
+				Material[] m = plate.renderer.sharedMaterials;
+				Assert.Contains(m[1], p.style == MidatorCarNumber.CarNumberStyle.cnsProstoi ? numbers : cool);
+				Assert.Contains(m[0], p.style == MidatorCarNumber.CarNumberStyle.cnsPravitelstvo ? coolRegions : regions);
+				used.UnionWith(m);
+			}
+		Assert.Equal(8, used.Count);
+		Assert.True(plates[0].number1.renderer.enabled);
+		plates[0].gameObject.At(0, 0, 250);
 		Host.Step(2);
-		Assert.False(plates.number1.renderer.enabled);
-		Assert.False(plates.number2.renderer.enabled);
+		Assert.False(plates[0].number1.renderer.enabled);
+		Assert.False(plates[0].number2.renderer.enabled);
 	}
 }

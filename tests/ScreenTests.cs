@@ -61,11 +61,12 @@ public class ScreenTests : GameTest
 			settings = Build.Add<VoyageSettings>("VoyageSettings");
 		}, "garage");
 		Assert.Equal(600, Camera.main.farClipPlane);
+		ObscuredPrefs.SetInt("farclip", 500);
 		settings.UpdateSettings();
 		Host.Step(30);
 		Assert.Equal(new System.Collections.Generic.KeyValuePair<string, Color>("50.00 FPS", Color.white), Host.GuiLabels.Single());
 		Host.Step(125);
-		Assert.Equal(650, Camera.main.farClipPlane);
+		Assert.Equal(550, Camera.main.farClipPlane);
 
 		Host.Step(20, 0.2f);
 		Assert.Equal(Color.red, Host.GuiLabels.Single().Value);

@@ -77,7 +77,9 @@ public class WorldTests : GameTest
 		Assert.NotSame(sheet, own);
 		Assert.Equal(new Vector2(0.5f, 0.5f), own.GetTextureScale("_MainTex"));
 		sprite.StartAnimation();
-		Host.Step(6);
+		Host.Step(3);
+		Assert.Equal(new Vector2(0, 0.5f), own.GetTextureOffset("_MainTex"));
+		Host.Step(5);
 		Assert.Equal(new Vector2(0.5f, 0.5f), own.GetTextureOffset("_MainTex"));
 		Host.Step(6);
 		Assert.Equal(new Vector2(0, 0), own.GetTextureOffset("_MainTex"));
