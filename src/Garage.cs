@@ -13,14 +13,12 @@ public class Garage : MonoBehaviour {
 	public Upgradable u2101;
 	public Upgradable u2106;
 
-	private bool shown;
-
 	// Each car's Upgradable loads its own parts in Start and then sets loaded; the labels are
 	// filled once, when all five have loaded.
 	void Update () {
-		if (shown || !(u2106.loaded && u2101.loaded && u2107.loaded && u2115.loaded && uUaz.loaded))
+		if (!(u2106.loaded && u2101.loaded && u2107.loaded && u2115.loaded && uUaz.loaded))
 			return;
-		shown = true;
+		enabled = false;
 		// Defaults to RU when no language is saved.
 		lang = PlayerPrefs.GetString("Lang", "RU");
 		// All these names must exist in the scene. Otherwise Find returns null and GetComponent
