@@ -216,12 +216,12 @@ public class Dynamometer : MonoBehaviour {
 		
 		int nm_step, nm_max2=2;
 		int ps_step, ps_max2=2;
-		for (int i=0;i<20;i++) {
+		for (int i=0;i<19;i++) {
 			// Picks the smallest table value not below the scaled peak: 375 gives step 420. A peak
-			// of 0 or less keeps 2, giving 140.
+			// of 0 or less keeps 2, giving 140; one above 1330 keeps the last value, 1330.
 			if (nm_max > gr_vals[i]) nm_max2 = i+1;
 		}
-		for (int i=0;i<20;i++) {
+		for (int i=0;i<19;i++) {
 			if (ps_max > gr_vals[i]) ps_max2 = i+1;
 		}		
 		
@@ -250,7 +250,7 @@ public class Dynamometer : MonoBehaviour {
 		for (int i=1;i<12;i++) {
 			TextMesh label_rpm = (TextMesh)GameObject.Find("label_rpm"+i.ToString()).GetComponent(typeof(TextMesh));
 			if (i==1) label_rpm.text = "0";
-			else if (i==11) label_rpm.text = Mathf.RoundToInt(gr_max_rpm / 10f).ToString();
+			else if (i==11) label_rpm.text = gr_max_rpm.ToString();
 			else {
 			label_rpm.text = Mathf.RoundToInt(((i-1) * 1000)).ToString();
 			label_rpm.transform.localPosition = new Vector3(Mathf.Lerp(y_offset_top, y_offset_bottom, (i-1) * 1000f / gr_max_rpm), label_rpm.transform.localPosition.y, label_rpm.transform.localPosition.z);

@@ -7,7 +7,7 @@ public class MidatorVegetable : MonoBehaviour
 	private Transform cam_transform;
 	private Transform myTransform;
 
-	private int layerMask;
+	private int layerMask = Physics.DefaultRaycastLayers;
 	
 	private float far;
 	

@@ -31,4 +31,10 @@ public class MirrorReflection : MonoBehaviour
         MirrorMaterial.SetTexture("_MainTex", m_ReflectionTexture);
     }
 
+    // DontSave keeps the texture past this object, so it is destroyed with it.
+    void OnDestroy()
+    {
+        DestroyImmediate(m_ReflectionTexture);
+    }
+
 }

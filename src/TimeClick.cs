@@ -15,7 +15,7 @@ public class TimeClick:MonoBehaviour
 	void Update()
 	{
 		// The fractional hour becomes minutes, so 9.5 shows as "09:30".
-		lb.text = Mathf.FloorToInt(sky.Cycle.Hour).ToString("00")+":"+Mathf.Round(60 * (sky.Cycle.Hour-Mathf.Floor(sky.Cycle.Hour))).ToString("00");
+		lb.text = Mathf.FloorToInt(sky.Cycle.Hour).ToString("00")+":"+Mathf.Floor(60 * (sky.Cycle.Hour-Mathf.Floor(sky.Cycle.Hour))).ToString("00");
 	}
 	void OnClick()
 	{

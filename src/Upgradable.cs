@@ -194,6 +194,9 @@ public class Upgradable : MonoBehaviour {
 
 		ObscuredPrefs.Save();
 		
+		if (lang == "EN") list = list.Replace("\n" + u.cap_eng, "");
+		if (lang == "RU") list = list.Replace("\n" + u.cap_rus, "");
+		
 		UninstallUpgradeReal(obj);
 
 		if (obj.name.Contains("turbo")) SetTurbo(false);
@@ -271,13 +274,13 @@ public class Upgradable : MonoBehaviour {
 				
 				//	пройтись по всем патчям
 				foreach (GameObject objUp in upgrades) {
-					// Parts listed in deleteList lose their effects here, but their saved flags
-					// and installed fields stay as they were.
+					// Parts listed in deleteList are removed as UnistallUpgrade does, saved flag and
+					// installed field included.
 					if (objUp.name == d) {
 						
 						Upgrade upgr = (Upgrade) objUp.GetComponent(typeof(Upgrade));
 						if (upgr.installed) {
-							UninstallUpgradeReal(objUp);
+							UnistallUpgrade(objUp);
 						}
 
 					}
@@ -369,8 +372,7 @@ public class Upgradable : MonoBehaviour {
 		
 		UpgradeECU ue = (UpgradeECU) obj.GetComponent(typeof(UpgradeECU));
 		if (bSetup) {
-			// Scales whatever turbo pressure is set at this moment, so the result depends on
-			// whether a turbo was fitted first.
+			// Scales the fitted turbo's pressure; a turbo fitted later applies the factor itself.
 			dt.turboPressureMax = dt.turboPressureMax*ue.boost_factor;
 		} else {
 			dt.turboPressureMax = dt.turboPressureMax/ue.boost_factor;
@@ -419,6 +421,8 @@ public class Upgradable : MonoBehaviour {
 				
 				Axles Ax;
 				Ax = (Axles)transform.root.gameObject.GetComponent(typeof(Axles));
+				// Wheels keep the travel that is set now, stock or the fitted suspension's.
+				float travel = Ax.frontAxle.suspensionTravel;
 				
 				Ax.frontAxle.tires = w.tiresFront;
 				Ax.rearAxle.tires = w.tiresRear;
@@ -429,8 +433,8 @@ public class Upgradable : MonoBehaviour {
 				
 				Ax.SetWheels();
 				
-				Ax.frontAxle.suspensionTravel = susp_travel;
-				Ax.rearAxle.suspensionTravel = susp_travel;
+				Ax.frontAxle.suspensionTravel = travel;
+				Ax.rearAxle.suspensionTravel = travel;
 				Ax.frontAxle.forwardGripFactor = w.forwardGripFactor;
 				Ax.frontAxle.sidewaysGripFactor = w.sidewaysGripFactor;
 				Ax.rearAxle.forwardGripFactor = w.forwardGripFactor;
@@ -451,6 +455,7 @@ public class Upgradable : MonoBehaviour {
 			
 			Axles Ax;
 			Ax = (Axles)transform.root.gameObject.GetComponent(typeof(Axles));
+			float travel = Ax.frontAxle.suspensionTravel;
 			
 			Ax.frontAxle.tires = start_tiresFront;
 			Ax.rearAxle.tires = start_tiresRear;
@@ -468,15 +473,15 @@ public class Upgradable : MonoBehaviour {
 				ww.model = ww.gameObject.transform.FindChild("standard_wheel").gameObject;
 				
 				// Computed after the radius is already reset to wheel_radius, so this is always
-				// zero and travel returns to susp_travel.
+				// zero and the travel stays as it was.
 				suspOffset = (ww.radius - wheel_radius)*2;
 			}
 			
 			Ax.frontAxle.tires = start_tiresFront;
 			Ax.rearAxle.tires = start_tiresRear;
 			
-			Ax.frontAxle.suspensionTravel = susp_travel + suspOffset;
-			Ax.rearAxle.suspensionTravel = susp_travel + suspOffset;
+			Ax.frontAxle.suspensionTravel = travel + suspOffset;
+			Ax.rearAxle.suspensionTravel = travel + suspOffset;
 			Ax.frontAxle.forwardGripFactor = defForwardGripFactor;
 			Ax.frontAxle.sidewaysGripFactor = defSidewaysGripFactor;
 			Ax.rearAxle.forwardGripFactor = defForwardGripFactor;
@@ -606,7 +611,13 @@ public class Upgradable : MonoBehaviour {
 		ut = (UpgradeTurbo) obj.GetComponent(typeof(UpgradeTurbo));
 		
 		if (bSetup) {
-			dt.turboPressureMax = ut.maxPressure;
+			// A fitted ECU scales the pressure, whichever of the two was fitted first.
+			float boost_factor = 1;
+			foreach (GameObject e in upgrades) {
+				Upgrade ue = (Upgrade) e.GetComponent(typeof(Upgrade));
+				if (ue.kind == "ecu" && ue.installed) boost_factor = ((UpgradeECU) e.GetComponent(typeof(UpgradeECU))).boost_factor;
+			}
+			dt.turboPressureMax = ut.maxPressure*boost_factor;
 			dt.turbo_engine_capacity_for_3000rpm_start = ut.engine_capacity_for_3000rpm_start;
 		} else {
 			dt.turboPressureMax = 0;

@@ -93,6 +93,8 @@ public class CarTests : GameTest
 		Assert.Equal(114, u.powa);
 		u.InstallUpgrade(Part(u, "block"));
 		Assert.Equal(0.5f, dt.turboPressureMax, 4);
+		Assert.Equal(0, ObscuredPrefs.GetInt("Uaz_ecu", 1));
+		Assert.Equal(119, u.powa);
 		Assert.Equal(capacity * 1.15f, dt.EngineCapacity, 4);
 		u.InstallUpgrade(Part(u, "shifter"));
 		u.InstallUpgrade(Part(u, "shortgear"));
@@ -109,6 +111,12 @@ public class CarTests : GameTest
 		Assert.Equal(shift, dt.shiftTime, 4);
 		Assert.Equal(ratio, dt.finalDriveRatio, 4);
 		Assert.False(car.GetComponent<SoundController>().hasTurbo);
+
+		u.InstallUpgrade(Part(u, "ecu"));
+		u.InstallUpgrade(Part(u, "turbo"));
+		Assert.Equal(0.6f, dt.turboPressureMax, 4);
+		u.UnistallUpgrade(Part(u, "ecu"));
+		Assert.Equal(0.5f, dt.turboPressureMax, 4);
 	}
 
 	[Fact]
@@ -130,6 +138,10 @@ public class CarTests : GameTest
 		Assert.Equal(35000, fl.suspensionRate);
 		Assert.Equal(flAt.x + 0.03f, fl.transform.localPosition.x, 4);
 		Assert.Equal(flAt.y + 0.05f, fl.transform.localPosition.y, 4);
+		u.UnistallUpgrade(Part(u, "wheels"));
+		Assert.Equal(0.12f, fl.suspensionTravel);
+		u.InstallUpgrade(Part(u, "wheels"));
+		Assert.Equal(0.12f, axles.rearAxle.suspensionTravel);
 
 		u.UnistallUpgrade(Part(u, "suspension"));
 		u.UnistallUpgrade(Part(u, "wheels"));
@@ -279,6 +291,10 @@ public class CarTests : GameTest
 		Transform rearLeft = GameObject.Find("WheelRL").transform;
 		Assert.False(rearLeft.FindChild("standard_wheel").gameObject.activeSelf);
 		Assert.NotNull(rearLeft.FindChild("support2"));
+		GameObject.Find("2101(Clone)").GetComponent<Drivetrain>().maxTorque = 1200;
+		Host.Step(400);
+		Assert.Equal("1330", GameObject.Find("label_NM8").GetComponent<TextMesh>().text);
+		Assert.InRange(Peak("Torque_caption", "NM")[0], 1150, 1210);
 
 		ExitDynoClick exit = Build.Add<ExitDynoClick>("exit");
 		Click(exit);

@@ -151,6 +151,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		/// <summary>Every layer but Ignore Raycast (layer 2).</summary>
+		public const int DefaultRaycastLayers = ~(1 << 2);
 		/// <summary>The stand-in has no colliders, so nothing is hit.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
