@@ -19,7 +19,7 @@ public class CombineChildren : MonoBehaviour
     void Start()
     {
         //Get all mesh filters and combine them
-        MeshFilter[] filters = GetComponentsInChildren<MeshFilter>() as MeshFilter[];
+        MeshFilter[] filters = GetComponentsInChildren<MeshFilter>();
 
         // Child matrices are multiplied by this so the combined vertices end up in this object's
         // local space.
@@ -31,7 +31,7 @@ public class CombineChildren : MonoBehaviour
         //For each mesh filter we will create a combine instance
         for (int i = 0; i < filters.Length; i++)
         {
-            MeshFilter meshFilter = (MeshFilter)filters[i];
+            MeshFilter meshFilter = filters[i];
             Renderer curRenderer = filters[i].renderer;
             MeshCombineUtility.MeshInstance instance = new MeshCombineUtility.MeshInstance();
             instance.mesh = meshFilter.sharedMesh;

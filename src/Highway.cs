@@ -23,7 +23,7 @@ public class Highway : MonoBehaviour {
 	void Awake () {
 		LoadPlayerCar();
 
-		if ((GameObject)GameObject.Find("Sky"))
+		if (GameObject.Find("Sky"))
 			sky = (TOD_Sky)GameObject.Find("Sky").GetComponent(typeof(TOD_Sky));
 		CheckNight();
 
@@ -48,7 +48,7 @@ public class Highway : MonoBehaviour {
 	}
 
 	void Start () {
-		if ((GameObject)GameObject.Find("VoyageSettings")) {
+		if (GameObject.Find("VoyageSettings")) {
 			VoyageSettings vs = (VoyageSettings)GameObject.Find("VoyageSettings").GetComponent(typeof(VoyageSettings));
 			vs.UpdateSettings();
 		}

@@ -61,7 +61,7 @@ public class UpgradeButton : MonoBehaviour {
 		
 		// Fits the longer side of the icon to 110 pixels and keeps the aspect ratio; a 220x110
 		// sprite becomes 110x55.
-		float ratio = (float)s.width/(float)s.height;
+		float ratio = (float)s.width/s.height;
 		
 		if (s.width > s.height) {
 			icon.width = 110;

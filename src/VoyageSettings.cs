@@ -118,11 +118,11 @@ public class VoyageSettings : MonoBehaviour
         {
             case 0:
                 // The object is found first so a scene without it is skipped.
-                if ((GameObject)GameObject.Find("Clouds"))
+                if (GameObject.Find("Clouds"))
                 {
                     GameObject.Find("Clouds").renderer.enabled = false;
                 }
-                if ((GameObject)GameObject.Find("Billboards"))
+                if (GameObject.Find("Billboards"))
                 {
                     GameObject.Find("Billboards").SetActive(false);
                 }
@@ -165,9 +165,9 @@ public class VoyageSettings : MonoBehaviour
 
         int cl = ObscuredPrefs.GetInt("clouds", -1);
         // Any positive value shows the clouds and 0 hides them.
-        if ((cl > -1) && ((GameObject)GameObject.Find("Clouds")))
+        if ((cl > -1) && GameObject.Find("Clouds"))
         {
-            GameObject.Find("Clouds").renderer.enabled = inttobool(cl); ;
+            GameObject.Find("Clouds").renderer.enabled = inttobool(cl);
         }
 
         // The garage scene is skipped, so no highway or car lookup happens there.
