@@ -69,8 +69,8 @@ public class garage : MonoBehaviour {
 		LoadPlayerCar();
  
 
-		VoyageSettings _VoyageSettings = (VoyageSettings) GameObject.Find ("VoyageSettings"). GetComponent(typeof(VoyageSettings));
-		_VoyageSettings.UpdateSettings();
+		VoyageSettings vs = (VoyageSettings) GameObject.Find ("VoyageSettings"). GetComponent(typeof(VoyageSettings));
+		vs.UpdateSettings();
 
 		lb = (MidatorLeaderBoard)GameObject.Find ("Leaderboard").GetComponent(typeof(MidatorLeaderBoard));
 	}
@@ -209,9 +209,9 @@ public class garage : MonoBehaviour {
 		car.transform.position = GameObject.Find("CarPos").transform.position;
 		car.transform.rotation = GameObject.Find("CarPos").transform.rotation;
 		
- 		AxisCarController _AxisCarController = (AxisCarController)car.GetComponent(typeof(AxisCarController));
-		_AxisCarController.Init();
-		_AxisCarController.NeedSwitchView = true;
+ 		AxisCarController acc = (AxisCarController)car.GetComponent(typeof(AxisCarController));
+		acc.Init();
+		acc.NeedSwitchView = true;
 
 		Accel_controller.value = AccelForce;
 

@@ -146,14 +146,14 @@ public class Measure : MonoBehaviour {
 	/// (time + 4252) was never written. A missing companion reads as -1.
 	/// </summary>
 	void SubmitScore100kmh(){
-		float a = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat("result_100kmh", 1000000f);
+		float best = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat("result_100kmh", 1000000f);
 		// A saved best under 3 s is treated as absent, so any real time replaces it.
-		if(a<3f){
-			a = 1000000f;
+		if(best<3f){
+			best = 1000000f;
 		}
-		float b = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat("result_100kmh_plus_4252", -1f);
+		float companion = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat("result_100kmh_plus_4252", -1f);
 		
-		if(a>result_100kmh || b == -1f){
+		if(best>result_100kmh || companion == -1f){
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetFloat("result_100kmh", result_100kmh);
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("b_result_100mkh", true);
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetFloat("result_100kmh_plus_4252", result_100kmh + 4252f);

@@ -118,12 +118,12 @@ public class Upgradable : MonoBehaviour {
 		}
 
 		// calculate volume factor for hi4 Sound
-		float z = 0.3f * (powa - start_powa) / start_powa;
+		float hi4volume = 0.3f * (powa - start_powa) / start_powa;
 
 		// set volume factor of hi4 sound
 		SoundController sc;
 		sc = (SoundController) transform.root.gameObject.GetComponent(typeof(SoundController));
-			sc.hi4volume = z;
+			sc.hi4volume = hi4volume;
 		
 		// load engine torque curve
 		Drivetrain dt;

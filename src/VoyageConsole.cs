@@ -8,7 +8,7 @@ public class VoyageConsole : MonoBehaviour
 	UIInput mInput;
 	string lang;
 	public string[] vars;
-	private string error_len;
+	private string command_error;
 	private string command_ok;
 	void Start()
 	{
@@ -20,14 +20,14 @@ public class VoyageConsole : MonoBehaviour
         textList.Add("Voyage 4 Console.");
         textList.Add("Version 1.08.");
 		textList.Add("Type \"help\" to get online help.");
-		error_len = "[FF0000]Error command processing[-]";
+		command_error = "[FF0000]Error command processing[-]";
 		command_ok = "[FF0000]Command executed[-]";
 		}
 		if(lang == "RU"){
         textList.Add("Русский водила 3 Консоль.");
         textList.Add("Версия 1.08.");
 		textList.Add("Наберите \"help\" для помощи онлайн.");
-		error_len = "[FF0000]Ошибка обработки команды[-]";
+		command_error = "[FF0000]Ошибка обработки команды[-]";
 		command_ok = "[FF0000]Команда выполнена[-]";
 		}
 
@@ -58,39 +58,39 @@ public class VoyageConsole : MonoBehaviour
 	}
 
 	public string setValue(string text){
-		int pp = text.IndexOf(" ");
-		string var = string.Empty;
-		string varv = string.Empty;
+		int space = text.IndexOf(" ");
+		string name = string.Empty;
+		string value_text = string.Empty;
 		int val = 0;
-		int nval = 0;
+		int stored = 0;
 		bool isInt = true;
-		string var_ = string.Empty;
+		string listed_name = string.Empty;
 		string add = string.Empty;
 		// This requires at least two characters before the first space, so one-letter names are
 		// rejected.
-		if(pp > 1){
-			var = text.Substring(0, pp);
-			// varv keeps the leading space. int.TryParse accepts surrounding whitespace, so "trees
-			// 500" parses as 500.
-			varv = text.Substring(pp, (text.Length - pp));
-			isInt = int.TryParse(varv, out val);
+		if(space > 1){
+			name = text.Substring(0, space);
+			// value_text keeps the leading space. int.TryParse accepts surrounding whitespace, so
+			// "trees 500" parses as 500.
+			value_text = text.Substring(space, (text.Length - space));
+			isInt = int.TryParse(value_text, out val);
 			if(!isInt){
-				return error_len;
+				return command_error;
 			}
 			// The name match ignores case, and the last matching entry in vars wins. Names not in
 			// vars are rejected.
-			foreach(string varss in vars){
-				if(varss.ToUpper() == var.ToUpper()){
-					var_ = varss;
+			foreach(string entry in vars){
+				if(entry.ToUpper() == name.ToUpper()){
+					listed_name = entry;
 				}
 			}
-			if(var_ == string.Empty){
+			if(listed_name == string.Empty){
 				isInt = false;
 			}
 			if(!isInt){
-				return error_len;
+				return command_error;
 			}
-			if(var_.ToLower() == "quality"){
+			if(listed_name.ToLower() == "quality"){
 				if(val < 0){
 					val = 0;
 				}
@@ -98,21 +98,21 @@ public class VoyageConsole : MonoBehaviour
 					val = 6;
 				}
 				if(lang == "EN"){add = "\n[FF0000]Requires a restart of the game[-]";} else {add = "\n[FF0000]Требуется перезапуск игры[-]";}
-			} else if(var_.ToLower() == "steerbuttons"){
+			} else if(listed_name.ToLower() == "steerbuttons"){
 				if(val < 0){
 					val = 0;
 				}
 				if(val > 1){
 					val = 1;
 				}
-			} else if(var_.ToLower() == "autodetail"){
+			} else if(listed_name.ToLower() == "autodetail"){
 				if(val < 0){
 					val = 0;
 				}
 				if(val > 1){
 					val = 1;
 				}
-			} else if(var_.ToLower() == "mirrorquality"){
+			} else if(listed_name.ToLower() == "mirrorquality"){
 				// The value rounds down to a power of two from 16 to 1024. For example, 300
 				// becomes 256 and 10 becomes 16.
 				if(val < 32){
@@ -130,14 +130,14 @@ public class VoyageConsole : MonoBehaviour
 				} else {
 					val = 1024;
 				}
-			} else if(var_.ToLower() == "trees"){
+			} else if(listed_name.ToLower() == "trees"){
 				if(val < 0){
 					val = 0;
 				}
 				if(val > 2000){
 					val = 2000;
 				}
-			} else if(var_.ToLower() == "farclip"){
+			} else if(listed_name.ToLower() == "farclip"){
 				// -1 is allowed; UpdateSettings applies only values of 0 or more.
 				if(val < -1){
 					val = -1;
@@ -155,27 +155,25 @@ public class VoyageConsole : MonoBehaviour
 				}
 			}
 			// The key is stored lowercased. Reading it back makes the reply show the stored value.
-			ObscuredPrefs.SetInt(var.ToLower(), val);
-			nval = ObscuredPrefs.GetInt(var.ToLower(), 0);
+			ObscuredPrefs.SetInt(name.ToLower(), val);
+			stored = ObscuredPrefs.GetInt(name.ToLower(), 0);
 			isInt = true;
 			Debug.Log("State1");
-			return var+"="+nval.ToString()+add;
+			return name+"="+stored.ToString()+add;
 		}
-		return error_len;
+		return command_error;
 	}
 
 	public string getValue(string text){
-		string var = string.Empty;
 		int val = 0;
 		bool isInt = true;
-		var = text;
-		string var_ = string.Empty;
-		foreach(string varss in vars){
-			if(varss.ToUpper() == var.ToUpper()){
-					var_ = varss;
+		string listed_name = string.Empty;
+		foreach(string entry in vars){
+			if(entry.ToUpper() == text.ToUpper()){
+					listed_name = entry;
 			}
 		}
-		val = ObscuredPrefs.GetInt(var.ToLower(), 0);
+		val = ObscuredPrefs.GetInt(text.ToLower(), 0);
 		isInt = true;
 		// Commands match exact lowercase text and run whether or not they are listed in vars.
 		if(text == "update"){
@@ -208,13 +206,13 @@ public class VoyageConsole : MonoBehaviour
 			return command_ok;
 		}
 		// Any word not in vars is reported as an error, after the command checks above.
-		if(var_ == string.Empty){
+		if(listed_name == string.Empty){
 			isInt = false;
 		}
 		if(!isInt){
-				return error_len;
+				return command_error;
 		}
-		if(lang == "EN"){return var+" is "+val.ToString();} else {return var+" равно "+val.ToString();}
+		if(lang == "EN"){return text+" is "+val.ToString();} else {return text+" равно "+val.ToString();}
 	}
 
 }

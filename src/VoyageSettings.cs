@@ -20,8 +20,8 @@ public class VoyageSettings : MonoBehaviour
     private int detailLevel = 0;
     private bool defaultShadows;
     private TOD_Sky Sky;
-    private float fov;
-    private float default_fov;
+    private float far_clip;
+    private float default_far_clip;
     private int sky_setup = -1;
 	void Start()
     {
@@ -34,15 +34,15 @@ public class VoyageSettings : MonoBehaviour
 
         Sky = (TOD_Sky)(GameObject.Find("Sky").GetComponent(typeof(TOD_Sky)));
 
-        // At start only a stored far clip above 100 is applied. fov then tracks the real far
-        // plane, and default_fov keeps the scene's own value, which caps boosting.
-        fov = ObscuredPrefs.GetInt("farclip", -1);
-        default_fov = Camera.main.farClipPlane;
-        if (fov > 100)
+        // At start only a stored far clip above 100 is applied. far_clip then tracks the real far
+        // plane, and default_far_clip keeps the scene's own value, which caps boosting.
+        far_clip = ObscuredPrefs.GetInt("farclip", -1);
+        default_far_clip = Camera.main.farClipPlane;
+        if (far_clip > 100)
         {
-            Camera.main.farClipPlane = fov;
+            Camera.main.farClipPlane = far_clip;
         }
-        fov = Camera.main.farClipPlane;
+        far_clip = Camera.main.farClipPlane;
 	}
     void Update()
     {
@@ -105,7 +105,7 @@ public class VoyageSettings : MonoBehaviour
         if (farclip > -1)
         {
             Camera.main.farClipPlane = farclip;
-            fov = farclip;
+            far_clip = farclip;
         }
         int fps = ObscuredPrefs.GetInt("fps", 0);
         this.showFPS = (fps == 1);
@@ -149,16 +149,16 @@ public class VoyageSettings : MonoBehaviour
         {
             defaultShadows = (sh == 1);
             this.shadows = defaultShadows;
-            Light[] cars = FindObjectsOfType(typeof(Light)) as Light[];
-            foreach (Light gs in cars)
+            Light[] lights = FindObjectsOfType(typeof(Light)) as Light[];
+            foreach (Light l in lights)
             {
                 if (sh == 0)
                 {
-                    gs.shadows = LightShadows.None;
+                    l.shadows = LightShadows.None;
                 }
                 if (sh == 1)
                 {
-                    gs.shadows = LightShadows.Soft;
+                    l.shadows = LightShadows.Soft;
                 }
             }
         }
@@ -223,7 +223,7 @@ public class VoyageSettings : MonoBehaviour
     }
     /// <summary>
     /// Each call changes at most one thing. Raising goes through clouds, then shadows, then sky
-    /// mesh, then far plane +50 until it reaches default_fov. Lowering goes through clouds,
+    /// mesh, then far plane +50 until it reaches default_far_clip. Lowering goes through clouds,
     /// shadows, mesh, then far plane -100 while above 300. For example, 350 drops to 250 and then
     /// stops.
     /// </summary>
@@ -263,10 +263,10 @@ public class VoyageSettings : MonoBehaviour
                         break;
                 }
             }
-            if ((!res) && (fov < default_fov))
+            if ((!res) && (far_clip < default_far_clip))
             {
-                fov = fov + 50f;
-                Camera.main.farClipPlane = fov;
+                far_clip = far_clip + 50f;
+                Camera.main.farClipPlane = far_clip;
                 res = true;
             }
         }
@@ -304,10 +304,10 @@ public class VoyageSettings : MonoBehaviour
             }
             // Lowering cuts 100 per step while raising restores only 50, so recovery is slower
             // than the drop.
-            if ((!res) && (fov > 300))
+            if ((!res) && (far_clip > 300))
             {
-                fov = fov - 100f;
-                Camera.main.farClipPlane = fov;
+                far_clip = far_clip - 100f;
+                Camera.main.farClipPlane = far_clip;
                 res = true;
             }
         }
@@ -317,16 +317,16 @@ public class VoyageSettings : MonoBehaviour
     /// </summary>
     private void turnShadows(bool isOn)
     {
-        Light[] cars = FindObjectsOfType(typeof(Light)) as Light[];
-        foreach (Light gs in cars)
+        Light[] lights = FindObjectsOfType(typeof(Light)) as Light[];
+        foreach (Light l in lights)
         {
             if (!isOn)
             {
-                gs.shadows = LightShadows.None;
+                l.shadows = LightShadows.None;
             }
             if (isOn)
             {
-                gs.shadows = LightShadows.Soft;
+                l.shadows = LightShadows.Soft;
             }
         }
         shadows = isOn;

@@ -3,13 +3,13 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class lbResult100kmh : MonoBehaviour {
 
-	private float result_100m;
+	private float result_100kmh;
 	private float result_100kmh_plus_4252;
 	// Use this for initialization
 	void Awake() {
-		result_100m = ObscuredPrefs.GetFloat("result_100kmh", 10000);
+		result_100kmh = ObscuredPrefs.GetFloat("result_100kmh", 10000);
 		result_100kmh_plus_4252 = ObscuredPrefs.GetFloat("result_100kmh_plus_4252", 14252);
-		Debug.Log(result_100m + "+" + result_100kmh_plus_4252);
+		Debug.Log(result_100kmh + "+" + result_100kmh_plus_4252);
 	}
 	
 	void Start () {
@@ -17,7 +17,7 @@ public class lbResult100kmh : MonoBehaviour {
 		bool ok = ObscuredPrefs.GetBool("b_result_100mkh", false);
 		// The saved time and the saved time plus 4252 must agree within 5. Example: 7.5 and 4259.5
 		// give |4259.5 - 7.5 - 4252| = 0, so the flag is kept.
-		if (Mathf.Abs(Mathf.Abs(result_100kmh_plus_4252) - Mathf.Abs(result_100m) - 4252) > 5) {
+		if (Mathf.Abs(Mathf.Abs(result_100kmh_plus_4252) - Mathf.Abs(result_100kmh) - 4252) > 5) {
 			ok = false;
 		}
 		string s_100kmh = ObscuredPrefs.GetFloat("result_100kmh").ToString("00.00");
