@@ -229,20 +229,18 @@ public class Dynamometer : MonoBehaviour {
 		nm_step = gr_vals[nm_max2];
 		ps_step = gr_vals[ps_max2];
 		
-		int nm_step2=nm_step;
-		int ps_step2=ps_step;
 		for (int i=1;i<9;i++) {
 			TextMesh label_NM = (TextMesh)GameObject.Find("label_NM"+i.ToString()).GetComponent(typeof(TextMesh));
 			// Minimum at the bottom and step at the top. Between them, integer (i-1)*step/7: step
 			// 420 gives 60, 120 ... 360.
 			if (i==1) label_NM.text = nm_min.ToString();
 			else if (i==8) label_NM.text = nm_step.ToString();
-			else label_NM.text = Mathf.RoundToInt((i-1) * nm_step2 / 7).ToString();
+			else label_NM.text = Mathf.RoundToInt((i-1) * nm_step / 7).ToString();
 			
 			TextMesh label_PS = (TextMesh)GameObject.Find("label_PS"+i.ToString()).GetComponent(typeof(TextMesh));
 			if (i==1) label_PS.text = ps_min.ToString();
 			else if (i==8) label_PS.text = ps_step.ToString();
-			else label_PS.text = Mathf.RoundToInt((i-1) * ps_step2 / 7).ToString();
+			else label_PS.text = Mathf.RoundToInt((i-1) * ps_step / 7).ToString();
 		}
 		
 		
