@@ -30,7 +30,7 @@ public class CarTests : GameTest
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void J5_CarListShowsEachCarsFiguresAndParts(bool garageFirst)
+	public void CarListShowsEachCarsFiguresAndParts(bool garageFirst)
 	{
 		PlayerPrefs.SetString("Lang", "EN");
 		ObscuredPrefs.SetInt("2107_turbo", 1);
@@ -60,7 +60,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J18_SavedPartsAreFittedAgainAtStart()
+	public void SavedPartsAreFittedAgainAtStart()
 	{
 		PlayerPrefs.SetString("Lang", "EN");
 		ObscuredPrefs.SetInt("Uaz_turbo", 1);
@@ -79,7 +79,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J18_EngineAndGearboxPartsScaleTheDrivetrainAndComeOff()
+	public void EngineAndGearboxPartsScaleTheDrivetrainAndComeOff()
 	{
 		Upgradable u = SpawnInLevel("Uaz");
 		GameObject car = u.transform.root.gameObject;
@@ -120,7 +120,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J18_ChassisPartsSetTheWheelsAndSuspensionAndComeOff()
+	public void ChassisPartsSetTheWheelsAndSuspensionAndComeOff()
 	{
 		Upgradable u = SpawnInLevel("2106");
 		Axles axles = u.transform.root.GetComponent<Axles>();
@@ -154,7 +154,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J18_BodyLightAndSoundPartsChangeTheCarAndComeOff()
+	public void BodyLightAndSoundPartsChangeTheCarAndComeOff()
 	{
 		Upgradable u = SpawnInLevel("2107");
 		GameObject car = u.transform.root.gameObject;
@@ -250,7 +250,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J19_DynoRunDrawsTheCurvesOfTheCarAndOfItsFittedParts()
+	public void DynoRunDrawsTheCurvesOfTheCarAndOfItsFittedParts()
 	{
 		Dynamometer d = Dyno();
 		Texture screen = d.screen_material.mainTexture;
@@ -280,7 +280,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J19_RearDrivenCarKeepsItsRearSensorsAndExitFadesToItsLevel()
+	public void RearDrivenCarKeepsItsRearSensorsAndExitFadesToItsLevel()
 	{
 		ObscuredPrefs.SetString("CarName", "2101");
 		Dynamometer d = Dyno();
@@ -309,7 +309,7 @@ public class CarTests : GameTest
 	}
 
 	[Fact]
-	public void J31_MovingObjectsFlySailAndTurn()
+	public void MovingObjectsFlySailAndTurn()
 	{
 		ObscuredPrefs.SetString("CarName", "2115");
 		MidatorPlane plane = null;

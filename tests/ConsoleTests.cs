@@ -32,7 +32,7 @@ public class ConsoleTests : GameTest
 	}
 
 	[Fact]
-	public void J10_ConsoleSetsReadsAndRunsCommands()
+	public void ConsoleSetsReadsAndRunsCommands()
 	{
 		OpenConsole();
 		Assert.Equal("Voyage 4 Console.", list.lines[0]);
@@ -65,7 +65,7 @@ public class ConsoleTests : GameTest
 	}
 
 	[Fact]
-	public void J10_ConsoleAnswersInRussianAndRestartReloadsTheLevel()
+	public void ConsoleAnswersInRussianAndRestartReloadsTheLevel()
 	{
 		PlayerPrefs.SetString("Lang", "RU");
 		OpenConsole();

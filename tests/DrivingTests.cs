@@ -30,7 +30,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J6_LanguageButtonRelabelsTheLevel()
+	public void LanguageButtonRelabelsTheLevel()
 	{
 		UILabel ngui = null;
 		TextMesh mesh = null;
@@ -62,7 +62,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J6_FirstLaunchOnlySetsRussian()
+	public void FirstLaunchOnlySetsRussian()
 	{
 		Level(() => Build.Add<SetRuFirstLaunch>("first"));
 		Assert.Equal("RU", PlayerPrefs.GetString("Lang", ""));
@@ -72,7 +72,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J11_SettingsApplyToTheLevelAndTheCarsHands()
+	public void SettingsApplyToTheLevelAndTheCarsHands()
 	{
 		ObscuredPrefs.SetInt("quality", 1);
 		ObscuredPrefs.SetInt("farclip", 400);
@@ -105,7 +105,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J17_UpgradeShopOffersThePartsTheCarCanTake()
+	public void UpgradeShopOffersThePartsTheCarCanTake()
 	{
 		PlayerPrefs.SetString("Lang", "EN");
 		UpgradeButtons shop = null;
@@ -148,7 +148,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J20_AccelerationRunTimesTheCarAndSavesTheBest()
+	public void AccelerationRunTimesTheCarAndSavesTheBest()
 	{
 		Measure m = null;
 		Highway h = Drive(() =>
@@ -189,7 +189,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J22_LeaderboardReportsTheSavedBestAndShowsTheBoard()
+	public void LeaderboardReportsTheSavedBestAndShowsTheBoard()
 	{
 		Level(() =>
 		{
@@ -208,7 +208,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J23_DrivingControlsReachTheCarsController()
+	public void DrivingControlsReachTheCarsController()
 	{
 		Highway h = Drive(() =>
 		{
@@ -247,7 +247,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J24_EvacuateMovesTheCarToTheNearestOpenNavPoint()
+	public void EvacuateMovesTheCarToTheNearestOpenNavPoint()
 	{
 		MidatorRoad road = null;
 		Highway h = Drive(() =>
@@ -276,7 +276,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J26_NightLightingFollowsTheHour()
+	public void NightLightingFollowsTheHour()
 	{
 		Material lit = new Material(Shader.Find("Lit")), glow = new Material(Shader.Find("Glow")), chrome = new Material(Shader.Find("Chrome"));
 		Material plain = new Material(Shader.Find("Plain"));
@@ -316,7 +316,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J27_AHandLetsGoOfTheWheelAndComesBack()
+	public void AHandLetsGoOfTheWheelAndComesBack()
 	{
 		Highway h = Drive(() => Build.Add<LightsButton>("lights"));
 		Animator animator = h.car.transform.FindChild("Hands").GetComponent<Animator>();
@@ -335,7 +335,7 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
-	public void J30_NumberPlatesTakeTheirStylesMaterialsAndShowNearThePlayer()
+	public void NumberPlatesTakeTheirStylesMaterialsAndShowNearThePlayer()
 	{
 		System.Func<string, Material[]> pool = n => new[] { new Material(Shader.Find(n + "1")), new Material(Shader.Find(n + "2")) };
 		Material[] numbers = pool("n"), regions = pool("r"), cool = pool("cn"), coolRegions = pool("cr");

@@ -32,7 +32,7 @@ public class HubTests : GameTest
 	}
 
 	[Fact]
-	public void J2_HubMenuShowsEachModesPanels()
+	public void HubMenuShowsEachModesPanels()
 	{
 		StartHub();
 		string menu = "CaptionPanel,MenuPanel,SteerLabel";
@@ -66,7 +66,7 @@ public class HubTests : GameTest
 	}
 
 	[Fact]
-	public void J3_CarChoiceSwapsTheShownCarAndTheNextStartShowsIt()
+	public void CarChoiceSwapsTheShownCarAndTheNextStartShowsIt()
 	{
 		PlayerPrefs.SetString("Lang", "EN");
 		StartHub();
@@ -100,7 +100,7 @@ public class HubTests : GameTest
 	static float Yaw(Transform t) { return (float)System.Math.Atan2(t.forward.x, t.forward.z) * 180 / (float)System.Math.PI; }
 
 	[Fact]
-	public void J4_OrbitCameraTurnsByInputAndByItself()
+	public void OrbitCameraTurnsByInputAndByItself()
 	{
 		StartHub();
 		Transform pivot = GameObject.Find("CamPivot").transform, cam = GameObject.Find("Cam").transform, camPos = GameObject.Find("CamPos").transform;

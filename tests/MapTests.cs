@@ -14,7 +14,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J13_MapPointsShowWhenOpenAndJumpToTheirWay()
+	public void MapPointsShowWhenOpenAndJumpToTheirWay()
 	{
 		ObscuredPrefs.SetString("PlayerPoint", "P1");
 		ObscuredPrefs.SetBool("P14", true);
@@ -42,7 +42,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J14_ContinueLoadsTheWayOfTheSavedPoint()
+	public void ContinueLoadsTheWayOfTheSavedPoint()
 	{
 		UILabel loading = null;
 		Level(() =>
@@ -63,7 +63,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J15_LoadingScreenLoadsTheSavedHighwayAfterItsPause()
+	public void LoadingScreenLoadsTheSavedHighwayAfterItsPause()
 	{
 		ObscuredPrefs.SetInt("Level", 3);
 		Level(() =>
@@ -83,7 +83,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J16_LevelNameFromPointGivesWay1ForItsTwoPoints()
+	public void LevelNameFromPointGivesWay1ForItsTwoPoints()
 	{
 		LevelPoints points = null;
 		Level(() => points = Build.Add<LevelPoints>("points"));

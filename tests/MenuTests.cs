@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
 	[Fact]
-	public void J1_SceneButtonsLoadTheirLevelsAndExitQuits()
+	public void SceneButtonsLoadTheirLevelsAndExitQuits()
 	{
 		Type[] buttons = { typeof(BtnLoadMap), typeof(BtnMenuCarSelect), typeof(BtnPolygon), typeof(BtnLeaders), typeof(BtnLoadGarage), typeof(BackButton), typeof(ExitLevelButton) };
 		string[] levels = { "map", "carselect", "polygon", "lb100kmh", "garage", "menu", "garage" };
@@ -40,7 +40,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J8_OptionControlsSaveAndShowTheirValues()
+	public void OptionControlsSaveAndShowTheirValues()
 	{
 		CheckButton fps = null, gyro = null;
 		OptionButton low = null, high = null;
@@ -83,7 +83,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J8_CheckButtonShowsTheMarkOnlyForOneAndClearsAnyOtherValue()
+	public void CheckButtonShowsTheMarkOnlyForOneAndClearsAnyOtherValue()
 	{
 		ObscuredPrefs.SetInt("shadows", 2);
 		CheckButton c = null;
@@ -100,7 +100,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J8_PanelButtonsSaveAndGoBackToTheLanguagesPanel()
+	public void PanelButtonsSaveAndGoBackToTheLanguagesPanel()
 	{
 		PlayerPrefs.SetString("Lang", "RU");
 		BtnTimeSelMode options = null;
@@ -149,7 +149,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J21_ResultLabelShowsTheSavedTimeOnlyWhenItsCompanionAgrees()
+	public void ResultLabelShowsTheSavedTimeOnlyWhenItsCompanionAgrees()
 	{
 		ObscuredPrefs.SetFloat("result_100kmh", 7.5f);
 		ObscuredPrefs.SetFloat("result_100kmh_plus_4252", 4259.5f);

@@ -8,7 +8,7 @@ using Xunit;
 public class ScreenTests : GameTest
 {
 	[Fact]
-	public void J7_TitleLabelRisesAndFadesOutAboveTheBorder()
+	public void TitleLabelRisesAndFadesOutAboveTheBorder()
 	{
 		TitleLabel title = null;
 		Level(() =>
@@ -23,7 +23,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J9_TimeOfDayShowsAndStepsTheSkyHour()
+	public void TimeOfDayShowsAndStepsTheSkyHour()
 	{
 		ObscuredPrefs.SetFloat("Hour", 22.5f);
 		TOD_Sky sky = null;
@@ -48,7 +48,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J12_FrameRateMeterDrawsTheAverageAndDetailFollowsIt()
+	public void FrameRateMeterDrawsTheAverageAndDetailFollowsIt()
 	{
 		ObscuredPrefs.SetInt("farclip", 600);
 		ObscuredPrefs.SetInt("fps", 1);
@@ -77,7 +77,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J25_CarPanelScrollMovesThePanelWithinItsLimits()
+	public void CarPanelScrollMovesThePanelWithinItsLimits()
 	{
 		CarPanelScroll scroll = null;
 		Level(() =>
@@ -96,7 +96,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J34_CameraAndQualitySettingsReachTheCamerasAndEffects()
+	public void CameraAndQualitySettingsReachTheCamerasAndEffects()
 	{
 		ObscuredPrefs.SetInt("mirrorquality", 256);
 		Material mirror = new Material(Shader.Find("Mirror"));
@@ -129,7 +129,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J36_AdsStartTheSdkOrShowAnInterstitial()
+	public void AdsStartTheSdkOrShowAnInterstitial()
 	{
 		Level(() =>
 		{
@@ -154,7 +154,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J37_ExpansionFileIsFetchedOnceThenTheGameLoads()
+	public void ExpansionFileIsFetchedOnceThenTheGameLoads()
 	{
 		string folder = Path.Combine(Path.GetTempPath(), "obb-" + Guid.NewGuid());
 		Directory.CreateDirectory(folder);
@@ -182,7 +182,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J37_SplashPulsesAndReportsMissingStorage()
+	public void SplashPulsesAndReportsMissingStorage()
 	{
 		Host.Platform = RuntimePlatform.Android;
 		DownloadObbExample d = Splash();
@@ -195,7 +195,7 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void J38_MessagesShowAndHideTheirHeaderAndText()
+	public void MessagesShowAndHideTheirHeaderAndText()
 	{
 		UIMessages m = null;
 		Level(() =>

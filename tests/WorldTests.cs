@@ -12,7 +12,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J28_VegetationFacesTheCameraAndHidesBeyondTheTreesDistance()
+	public void VegetationFacesTheCameraAndHidesBeyondTheTreesDistance()
 	{
 		ObscuredPrefs.SetInt("trees", 300);
 		Camera cam = null;
@@ -35,7 +35,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J28_SpritesFaceTheCameraAndFadeByDistance()
+	public void SpritesFaceTheCameraAndFadeByDistance()
 	{
 		Material tint = new Material(Shader.Find("Particles"));
 		MidatorSpriteOpt opt = null;
@@ -60,7 +60,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J29_AnimatedSpritePlaysItsSheetThenDestroysItself()
+	public void AnimatedSpritePlaysItsSheetThenDestroysItself()
 	{
 		Material sheet = new Material(Shader.Find("Sprite"));
 		MidatorAnimatedSprite sprite = null;
@@ -89,7 +89,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J29_MaterialsScrollByTheirDirections()
+	public void MaterialsScrollByTheirDirections()
 	{
 		Material road = new Material(Shader.Find("Road")), water = new Material(Shader.Find("Water"));
 		Level(() =>
@@ -108,7 +108,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J32_PowerLineSpansFromTowerToTower()
+	public void PowerLineSpansFromTowerToTower()
 	{
 		Provod line = null;
 		Level(() =>
@@ -130,7 +130,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J33_TriggerZonesReactToWhatEntersThem()
+	public void TriggerZonesReactToWhatEntersThem()
 	{
 		Fence fence = null;
 		Renderer sign = null, house = null;
@@ -182,7 +182,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J35_ChildMeshesAreCombinedPerMaterial()
+	public void ChildMeshesAreCombinedPerMaterial()
 	{
 		Material brick = new Material(Shader.Find("Diffuse")), glass = new Material(Shader.Find("Glass"));
 		GameObject wall = null;
