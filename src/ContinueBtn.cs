@@ -5,9 +5,9 @@ public class ContinueBtn : MonoBehaviour {
 
 	void OnClick () {
         // Needs a LoadingSprite object carrying a UILabel.
-        UILabel ull = (UILabel)(GameObject.Find("LoadingSprite").GetComponent(typeof(UILabel)));
+        UILabel loadingSprite = (UILabel)(GameObject.Find("LoadingSprite").GetComponent(typeof(UILabel)));
         // Makes the loading label opaque black.
-        ull.color = new Color(0f, 0f, 0f, 1f);
+        loadingSprite.color = new Color(0f, 0f, 0f, 1f);
         // P0 when no progress is stored, which maps to way1.
         string CurPoint = ObscuredPrefs.GetString("PlayerPoint", "P0");
         Application.LoadLevel(WayFromPoint(CurPoint));

@@ -214,20 +214,20 @@ public class Dynamometer : MonoBehaviour {
 		nm_max = Mathf.RoundToInt(nm_max * 1.25f); // increase torque by 25%, so the graph could have more than one intersection
 		ps_max = Mathf.RoundToInt(ps_max * 1.25f); // increase power by 25%, so the graph could have more than one intersection
 		
-		int nm_step, nm_max2=2;
-		int ps_step, ps_max2=2;
+		int nm_step, nm_step_index=2;
+		int ps_step, ps_step_index=2;
 		for (int i=0;i<19;i++) {
 			// Picks the smallest table value not below the scaled peak: 375 gives step 420. A peak
 			// of 0 or less keeps 2, giving 140; one above 1330 keeps the last value, 1330.
-			if (nm_max > gr_vals[i]) nm_max2 = i+1;
+			if (nm_max > gr_vals[i]) nm_step_index = i+1;
 		}
 		for (int i=0;i<19;i++) {
-			if (ps_max > gr_vals[i]) ps_max2 = i+1;
+			if (ps_max > gr_vals[i]) ps_step_index = i+1;
 		}		
 		
 		
-		nm_step = gr_vals[nm_max2];
-		ps_step = gr_vals[ps_max2];
+		nm_step = gr_vals[nm_step_index];
+		ps_step = gr_vals[ps_step_index];
 		
 		for (int i=1;i<9;i++) {
 			TextMesh label_NM = (TextMesh)GameObject.Find("label_NM"+i.ToString()).GetComponent(typeof(TextMesh));

@@ -11,8 +11,8 @@ public class MidatorVegetable : MonoBehaviour
 	
 	private float far;
 	
-	private int cc = 0;
-	private int cc_action = 0;
+	private int frame_count = 0;
+	private int check_frame = 0;
 	
 	private bool visible = true;
 	
@@ -34,13 +34,13 @@ public class MidatorVegetable : MonoBehaviour
 		
 		// Int Random.Range excludes the max, so each instance checks every 3 to 7 frames,
 		// spreading the work of many trees.
-		cc_action = Random.Range(3, 8);
+		check_frame = Random.Range(3, 8);
 	}
 	
 	void Update() 
 	{ 
-		cc++;
-		if (cc == cc_action)
+		frame_count++;
+		if (frame_count == check_frame)
 		{
 			if (visible){
 				myTransform.LookAt(new Vector3(cam_transform.position.x, myTransform.position.y, 
@@ -55,7 +55,7 @@ public class MidatorVegetable : MonoBehaviour
 					Mathf.Abs(cam_transform.position.z - myTransform.position.z) < far)
 					SetVisible();
 			}
-			cc = 0;
+			frame_count = 0;
 		}
 	}
 	
