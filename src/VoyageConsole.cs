@@ -59,7 +59,7 @@ public class VoyageConsole : MonoBehaviour
 
 	public string setValue(string text){
 		int space = text.IndexOf(" ");
-		string name = string.Empty;
+		string setting = string.Empty;
 		string value_text = string.Empty;
 		int val = 0;
 		int stored = 0;
@@ -69,7 +69,7 @@ public class VoyageConsole : MonoBehaviour
 		// This requires at least two characters before the first space, so one-letter names are
 		// rejected.
 		if(space > 1){
-			name = text.Substring(0, space);
+			setting = text.Substring(0, space);
 			// value_text keeps the leading space. int.TryParse accepts surrounding whitespace, so
 			// "trees 500" parses as 500.
 			value_text = text.Substring(space, (text.Length - space));
@@ -80,7 +80,7 @@ public class VoyageConsole : MonoBehaviour
 			// The name match ignores case, and the last matching entry in vars wins. Names not in
 			// vars are rejected.
 			foreach(string entry in vars){
-				if(entry.ToUpper() == name.ToUpper()){
+				if(entry.ToUpper() == setting.ToUpper()){
 					listed_name = entry;
 				}
 			}
@@ -155,11 +155,11 @@ public class VoyageConsole : MonoBehaviour
 				}
 			}
 			// The key is stored lowercased. Reading it back makes the reply show the stored value.
-			ObscuredPrefs.SetInt(name.ToLower(), val);
-			stored = ObscuredPrefs.GetInt(name.ToLower(), 0);
+			ObscuredPrefs.SetInt(setting.ToLower(), val);
+			stored = ObscuredPrefs.GetInt(setting.ToLower(), 0);
 			isInt = true;
 			Debug.Log("State1");
-			return name+"="+stored.ToString()+add;
+			return setting+"="+stored.ToString()+add;
 		}
 		return command_error;
 	}
