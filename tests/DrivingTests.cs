@@ -161,6 +161,9 @@ public class DrivingTests : GameTest
 			m.AccelButton = Build.Add<UIButton>("accel").gameObject;
 			m.AccelButton.GetComponent<UIButton>().enabled = false;
 		});
+		// A slower saved best, with its companion, gives way to the new time.
+		ObscuredPrefs.SetFloat("result_100kmh", 3.5f);
+		ObscuredPrefs.SetFloat("result_100kmh_plus_4252", 3.5f + 4252);
 		Rigidbody body = h.car.rigidbody;
 		body.velocity = new Vector3(0, 0, 5);
 		Host.Step(5);
